@@ -15,7 +15,7 @@ namespace Priverix
 		/// field and breaks existing files.
 		/// </summary>
 		private const int MAX_FNAMELEN = 256;
-		private const int MAX_COMMENTLEN = 246;
+		internal const int MAX_COMMENTLEN = 246;
 
 		/// <summary>
 		/// カタログアイテム構造体

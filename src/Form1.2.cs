@@ -970,5 +970,648 @@ namespace Priverix
         m_lastfind_index = -1;
       }
     }
+
+    /// <summary>
+    /// 変更されたカタログを破棄してよいかを問う. 中止なら false
+    /// </summary>
+    private bool _QueryDiscardChanges(string cap)
+    {
+      if (!m_cidata.Touched) {
+        return true;
+      }
+      string message = "カタログの内容が変更されています。変更を保存せずに続けてもよろしいですか？　";
+      DialogResult dlgrslt = MessageBox.Show(this, message, cap, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1);
+      if (dlgrslt == DialogResult.No) {
+        // 保存できなかった場合は中止する
+        mnu_save.PerformClick();
+        return !m_cidata.Touched;
+      }
+      return dlgrslt == DialogResult.Yes;
+    }
+
+    // 新規作成
+    private void mnu_new_Click(object sender, EventArgs e)
+    {
+      if (!_QueryDiscardChanges("カタログの新規作成")) {
+        return;
+      }
+      m_cidata.Reset();
+      m_cidata = new CiData(m_default_slideparam);
+      CpBoard.AttachedCiData = m_cidata;
+      m_cmnfile = "";
+      m_cmntitle = "無題";
+      m_cmnfile_candidate = "";
+      toolStripStatusLabel_Size.Text = "";
+      toolStripStatusLabel_Bpp.Text = "";
+      toolStripStatusLabel_State.Text = "";
+      Size size = CPanelBoard.GetBoardSize(m_pnlx, m_pnly);
+      this.Size = new Size(this.Width + size.Width - CpBoard.Width, this.Height + size.Height - CpBoard.Height);
+      Application.DoEvents();
+      CpBoard.ResetBoardPanel(true, m_pnlx, m_pnly);
+      _UpdateMenuEffect(m_cidata.Header.SlideParam.SlideEffect);
+      _UpdateMenuPlayMarked(m_cidata.Header.SlideParam.SlideMarkmode);
+      _SetMenuButtonState();
+    }
+
+    // 開く
+    private void mnu_open_Click(object sender, EventArgs e)
+    {
+      if (!_QueryDiscardChanges("カタログを開く")) {
+        return;
+      }
+      string fname = _OpenSelectCMN("カタログファイルを開く");
+      if (fname != "") {
+        _OpenCMN(fname);
+      }
+    }
+
+    // 最近使ったカタログ
+    private void mnu_history_n_Click(object sender, EventArgs e)
+    {
+      if (!_QueryDiscardChanges("カタログを開く")) {
+        return;
+      }
+      _OpenCMN(((ToolStripMenuItem)sender).Text);
+    }
+
+    private void mnu_history_clear_Click(object sender, EventArgs e)
+    {
+      _UpdateMenuOpenHistory("");
+    }
+
+    // 上書き保存
+    private void mnu_save_Click(object sender, EventArgs e)
+    {
+      if (m_cmnfile == "") {
+        mnu_saveas.PerformClick();
+      } else if (_SaveCMN(m_cmnfile) == 0) {
+        _UpdateMenuOpenHistory(m_cmnfile);
+      }
+    }
+
+    // 名前を付けて保存
+    private void mnu_saveas_Click(object sender, EventArgs e)
+    {
+      string fname = _SaveSelectCMN(m_cmnfile_candidate);
+      if (fname != "" && _SaveCMN(fname) == 0) {
+        m_cmnfile_candidate = fname;
+        _UpdateMenuOpenHistory(fname);
+      }
+    }
+
+    // カタログの結合
+    private void mnu_merge_Click(object sender, EventArgs e)
+    {
+      string fname = _OpenSelectCMN("結合するカタログファイルの選択");
+      if (fname != "") {
+        _MergeCMN(fname);
+      }
+    }
+
+    // 終了
+    private void mnu_exit_Click(object sender, EventArgs e)
+    {
+      this.Close();
+    }
+
+    // 全てのカタログマネージャの終了: 各窓は終了要求ファイルの更新を監視している
+    private void mnu_allexit_Click(object sender, EventArgs e)
+    {
+      File.WriteAllText(Path.Combine(m_path_appdata, "Priverix.exit"), DateTime.Now.Ticks.ToString());
+    }
+
+    private void _WatchAllExit()
+    {
+      FileSystemWatcher fsw = new FileSystemWatcher(m_path_appdata, "Priverix.exit");
+      fsw.SynchronizingObject = this;
+      fsw.Changed += delegate { this.Close(); };
+      fsw.Created += delegate { this.Close(); };
+      fsw.EnableRaisingEvents = true;
+    }
+
+    // 印刷
+    private void mnu_print_Click(object sender, EventArgs e)
+    {
+      PrintDocument doc = _CreatePrintDocument();
+      PrintDialog dlg = new PrintDialog();
+      dlg.Document = doc;
+      if (dlg.ShowDialog(this) == DialogResult.OK) {
+        doc.Print();
+      }
+      dlg.Dispose();
+      doc.Dispose();
+    }
+
+    // 印刷プレビュー
+    private void mnu_printpreview_Click(object sender, EventArgs e)
+    {
+      PrintDocument doc = _CreatePrintDocument();
+      PrintPreviewDialog dlg = new PrintPreviewDialog();
+      dlg.Document = doc;
+      dlg.ShowDialog(this);
+      dlg.Dispose();
+      doc.Dispose();
+    }
+
+    // プリンタの設定
+    private void mnu_printconfig_Click(object sender, EventArgs e)
+    {
+      PrintDialog dlg = new PrintDialog();
+      if (m_printersettings != null) {
+        dlg.PrinterSettings = m_printersettings;
+      }
+      if (dlg.ShowDialog(this) == DialogResult.OK) {
+        m_printersettings = dlg.PrinterSettings;
+      }
+      dlg.Dispose();
+    }
+
+    private PrintDocument _CreatePrintDocument()
+    {
+      PrintDocument doc = new PrintDocument();
+      doc.DocumentName = m_cmntitle;
+      if (m_printersettings != null) {
+        doc.PrinterSettings = m_printersettings;
+      }
+      doc.BeginPrint += delegate { _ResetPrintIndex(); };
+      doc.PrintPage += new PrintPageEventHandler(_PrintPage);
+      return doc;
+    }
+
+    /// <summary>
+    /// 1ページ分の項目をサムネイルの格子に並べて印刷する
+    /// </summary>
+    private void _PrintPage(object sender, PrintPageEventArgs e)
+    {
+      Graphics g = e.Graphics;
+      Rectangle area = e.MarginBounds;
+      Font font = this.Font;
+      int lineh = (int)font.GetHeight(g) + 4;
+      int cellw = CPanelBoard.PanelWidth;
+      int cellh = 96 + 8 + (m_print_title ? lineh : 0);
+      m_printnow_page++;
+
+      // ヘッダ: カタログ名と日時
+      int top = area.Top;
+      if (m_print_cmnname || m_print_datetime) {
+        if (m_print_cmnname) {
+          g.DrawString(m_cmntitle, font, Brushes.Black, area.Left, top);
+        }
+        if (m_print_datetime) {
+          string dt = DateTime.Now.ToString("yyyy/MM/dd HH:mm");
+          g.DrawString(dt, font, Brushes.Black, area.Right - g.MeasureString(dt, font).Width, top);
+        }
+        top += lineh * 2;
+      }
+      // フッタ: ページ番号
+      int bottom = area.Bottom;
+      if (m_print_pageno) {
+        bottom -= lineh;
+        string pg = string.Format("- {0} -", m_printnow_page);
+        g.DrawString(pg, font, Brushes.Black, area.Left + (area.Width - g.MeasureString(pg, font).Width) / 2, bottom);
+      }
+      int cols = Math.Max(area.Width / cellw, 1);
+      int rows = Math.Max((bottom - top) / cellh, 1);
+
+      StringFormat format = new StringFormat();
+      format.Alignment = StringAlignment.Center;
+      format.Trimming = StringTrimming.EllipsisCharacter;
+      format.FormatFlags = StringFormatFlags.NoWrap;
+      for (int r = 0; r < rows; r++) {
+        for (int c = 0; c < cols; c++) {
+          CiItem ci = m_cidata.Items[_GetPrintIndex()];
+          Image thumb = (ci.ThumbBitmap != null) ? ci.ThumbBitmap : CpBoard.GetDefaultThumb(ci.CiType);
+          int x = area.Left + c * cellw;
+          int y = top + r * cellh;
+          g.DrawImage(thumb, x + (cellw - thumb.Width) / 2, y + (96 - thumb.Height) / 2, thumb.Width, thumb.Height);
+          g.DrawRectangle(Pens.Gray, x + (cellw - 96) / 2, y, 96, 96);
+          if (m_print_title) {
+            g.DrawString(ci.Title, font, Brushes.Black, new RectangleF(x, y + 100, cellw, lineh), format);
+          }
+          if (!_HaveMorePrint()) {
+            e.HasMorePages = false;
+            return;
+          }
+        }
+      }
+      e.HasMorePages = true;
+    }
+
+    // 項目の追加
+    private void mnu_itemadd_Click(object sender, EventArgs e)
+    {
+      string[] names = _AddSelect();
+      if (names != null) {
+        _CiItemAdd(names);
+      }
+    }
+
+    // 項目の削除
+    private void mnu_itemdelete_Click(object sender, EventArgs e)
+    {
+      if (CpBoard.IsVisibleLeftSelectedItem()) {
+        _CiItemRemove(REMOVE_LEFTSELITEM);
+      }
+    }
+
+    // 項目のコピー（副次選択があればその範囲）
+    private void mnu_itemcopy_Click(object sender, EventArgs e)
+    {
+      CpBoard.ClipboardSet(m_cidata.GetCiItems(CpBoard.SelectedLeftIndex, CpBoard.SelectedRightIndex), "Factory7.CiItem");
+    }
+
+    // 項目の貼り付け
+    private void mnu_itempaste_Click(object sender, EventArgs e)
+    {
+      CiItem[] cis = CpBoard.ClipboardGet("Factory7.CiItem");
+      if (cis != null) {
+        _CiItemPaste(cis, true);
+      }
+    }
+
+    // 項目内容の編集
+    private void mnu_itemedit_Click(object sender, EventArgs e)
+    {
+      if (m_cidata.Items.Count > 0) {
+        _CiItemEdit(m_cidata.Items[CpBoard.SelectedLeftIndex], CpBoard.SelectedLeftIndex);
+      }
+    }
+
+    // 編集メニュー
+    private void toolStripMenuItem2_DropDownOpening(object sender, EventArgs e)
+    {
+      _SetMenuButtonState();
+      mnu_itempaste.Enabled = CpBoard.ClipboardCheck("Factory7.CiItem");
+    }
+
+    // ソート
+    private void _CiItemSort(int sort_type)
+    {
+      m_cidata.Sort(sort_type, m_sort_order, true);
+      CpBoard.UpdateCiData();
+      CpBoard.ShowCurrentPage();
+    }
+
+    private void mnu_sort_byname_Click(object sender, EventArgs e)
+    {
+      _CiItemSort(0);
+    }
+
+    private void mnu_sort_byext_Click(object sender, EventArgs e)
+    {
+      _CiItemSort(1);
+    }
+
+    private void mnu_sort_bycomment_Click(object sender, EventArgs e)
+    {
+      _CiItemSort(2);
+    }
+
+    private void mnu_sort_bysavedindex_Click(object sender, EventArgs e)
+    {
+      _CiItemSort(3);
+    }
+
+    // 現在の項目順序を記憶
+    private void mnu_saveindex_Click(object sender, EventArgs e)
+    {
+      m_cidata.SaveSortIndex();
+      m_cidata.Touched = true;
+    }
+
+    // マーク
+    private void mnu_markallon_Click(object sender, EventArgs e)
+    {
+      CpBoard.SetMarkAll(1);
+    }
+
+    private void mnu_markalloff_Click(object sender, EventArgs e)
+    {
+      CpBoard.SetMarkAll(0);
+    }
+
+    private void mnu_itemmark_DropDownOpening(object sender, EventArgs e)
+    {
+      bool b = m_cidata.GetCountAtMarked(CpBoard.MarkPlane) > 0;
+      mnu_delmarkeditem.Enabled = b;
+      mnu_copymarkeditem.Enabled = b;
+      mnu_movemarkeditem.Enabled = b;
+    }
+
+    private void mnu_delmarkeditem_Click(object sender, EventArgs e)
+    {
+      if (m_cidata.GetCountAtMarked(CpBoard.MarkPlane) > 0) {
+        _CiItemRemove(REMOVE_MARKEDITEM);
+      }
+    }
+
+    private void mnu_copymarkeditem_Click(object sender, EventArgs e)
+    {
+      _CiItemCopyMoveOriginal(0);
+    }
+
+    private void mnu_movemarkeditem_Click(object sender, EventArgs e)
+    {
+      _CiItemCopyMoveOriginal(1);
+    }
+
+    /// <summary>
+    /// マーク項目のオリジナルファイルをコピー(0)/移動(1)する
+    /// </summary>
+    private void _CiItemCopyMoveOriginal(int action_mode)
+    {
+      string folder = _SelectFolder(action_mode == 0 ? "オリジナルファイルのコピー先フォルダ" : "オリジナルファイルの移動先フォルダ");
+      if (folder == "") {
+        return;
+      }
+      m_list_notify.Clear();
+      m_formworker = new FormWorker();
+      m_formworker.WorkID = WORKID_ORGFILECPMV;
+      m_formworker.Text = action_mode == 0 ? "オリジナルファイルのコピー処理中・・・" : "オリジナルファイルの移動処理中・・・";
+      m_formworker.FixedText = "処理中ファイル:";
+      m_formworker.BarStyle = ProgressBarStyle.Blocks;
+      m_formworker.ResetProgressbar(0, m_cidata.GetCountAtMarked(CpBoard.MarkPlane));
+      m_formworker.AbortButtonClick += new FormWorker.AbortButtonClickEventHandler(FormWorker_AbortButtonClick);
+      m_formworker.Show(this);
+      _StartBackgroundWorker4(action_mode);
+    }
+
+    // マークページの切り替え
+    private void mnu_markplane_n_Click(object sender, EventArgs e)
+    {
+      CpBoard.MarkPlane = int.Parse(((ToolStripMenuItem)sender).Tag.ToString());
+    }
+
+    private void mnu_markplane_x_Click(object sender, EventArgs e)
+    {
+      CpBoard.MarkPlane = (CpBoard.MarkPlane + 1) % 3;
+    }
+
+    // 拡張メニュー
+    private void toolStripMenuItem3_DropDownOpening(object sender, EventArgs e)
+    {
+      _SetMenuButtonState();
+      mnu_comment_copy.Enabled = CpBoard.SelectedLeftIndex >= 0 && m_cidata.GetCountAtMarked(CpBoard.MarkPlane) > 0;
+    }
+
+    // コメント内容のエクスポート
+    private void mnu_comment_export_Click(object sender, EventArgs e)
+    {
+      string fname = _SaveSelectCommExport();
+      if (fname == "") {
+        return;
+      }
+      try {
+        StreamWriter sw = new StreamWriter(fname, false, System.Text.Encoding.GetEncoding(932));
+        foreach (CiItem ci in m_cidata.Items) {
+          sw.WriteLine("{0}\t{1}", ci.OriginalFilename, ci.Comment);
+        }
+        sw.Close();
+      } catch (Exception ex) {
+        m_errmsg = ex.Message;
+        CsWin32.CsBeep(MbSounds.MB_ICONEXCLAMATION);
+      }
+    }
+
+    // コメント内容のインポート
+    private void mnu_comment_inport_Click(object sender, EventArgs e)
+    {
+      string fname = _OpenSelectCommImport();
+      if (fname == "") {
+        return;
+      }
+      int cnt = 0;
+      foreach (string line in File.ReadAllLines(fname, System.Text.Encoding.GetEncoding(932))) {
+        string[] cols = line.Split(new char[] { '\t' }, 2);
+        if (cols.Length < 2) {
+          continue;
+        }
+        foreach (CiItem ci in m_cidata.Items) {
+          if (string.Compare(ci.OriginalFilename, cols[0], true) == 0) {
+            ci.Comment = cols[1];
+            cnt++;
+          }
+        }
+      }
+      if (cnt == 0) {
+        CsWin32.CsBeep(MbSounds.MB_ICONEXCLAMATION);
+        return;
+      }
+      m_cidata.Touched = true;
+      CpBoard.ShowCurrentPage();
+    }
+
+    // 選択項目のコメントをマーク項目へコピー
+    private void mnu_comment_copy_Click(object sender, EventArgs e)
+    {
+      string comment = m_cidata.Items[CpBoard.SelectedLeftIndex].Comment;
+      foreach (CiItem ci in m_cidata.Items) {
+        if (ci.SlideMark[CpBoard.MarkPlane] != 0) {
+          ci.Comment = comment;
+          m_cidata.Touched = true;
+        }
+      }
+      CpBoard.ShowCurrentPage();
+    }
+
+    // 検索（モードレス）
+    private void mnu_find_Click(object sender, EventArgs e)
+    {
+      if (m_formfind != null) {
+        m_formfind.Activate();
+        return;
+      }
+      m_formfind = new FormFind();
+      m_formfind.TextList = m_find_textlist;
+      m_formfind.Condition = m_find_condition;
+      if (m_formfind_location != Point.Empty) {
+        m_formfind.StartPosition = FormStartPosition.Manual;
+        m_formfind.Location = m_formfind_location;
+      }
+      m_formfind.FindRequest += new FormFind.FindRequestEventHandler(FormFind_FindRequest);
+      m_formfind.FormClosed += new FormClosedEventHandler(FormFind_FormClosed);
+      m_formfind.Show(this);
+    }
+
+    private void FormFind_FindRequest(object sender, string findstr, FindCondition condition, bool forward)
+    {
+      m_find_condition = condition;
+      if (findstr != "") {
+        m_find_textlist.Remove(findstr);
+        m_find_textlist.Insert(0, findstr);
+        if (m_find_textlist.Count > MAX_HISTORY) {
+          m_find_textlist.RemoveAt(MAX_HISTORY);
+        }
+        ((FormFind)sender).TextList = m_find_textlist;
+      }
+      if (forward) {
+        _FindNextItem(findstr, condition);
+      } else {
+        _FindPrevItem(findstr, condition);
+      }
+    }
+
+    private void FormFind_FormClosed(object sender, FormClosedEventArgs e)
+    {
+      m_find_condition = m_formfind.Condition;
+      m_formfind_location = m_formfind.Location;
+      m_formfind = null;
+    }
+
+    // オリジナルファイルの存在チェック
+    private void mnu_orgfile_exist_Click(object sender, EventArgs e)
+    {
+      m_list_notify.Clear();
+      if (_CiItemCheckOrginal() == 0) {
+        _NotifyMissingOriginals();
+      }
+    }
+
+    // 項目サムネイルの再構築
+    private void mnu_rebuild_thumb_Click(object sender, EventArgs e)
+    {
+      _CiItemRebuildThumb();
+    }
+
+    // ページ移動
+    private void mnu_prevpage_Click(object sender, EventArgs e)
+    {
+      CpBoard.ShowPrevPage();
+    }
+
+    private void mnu_nextpage_Click(object sender, EventArgs e)
+    {
+      CpBoard.ShowNextPage();
+    }
+
+    private void mnu_toppage_Click(object sender, EventArgs e)
+    {
+      CpBoard.ShowPage(1);
+    }
+
+    private void mnu_lastpage_Click(object sender, EventArgs e)
+    {
+      CpBoard.ShowLastPage();
+    }
+
+    // ページ変更通知: タイトルバーにページとマークページ、ページボタンの状態
+    private void CpBoard_PageChanged(object sender, int curpage, int maxpage, int markplane)
+    {
+      this.Text = string.Format("{0} [ {1} ]  {2}/{3}ページ  マーク{4}", m_appTitle, m_cmntitle, curpage, maxpage, markplane + 1);
+      toolStripButton_PrevPage.Enabled = curpage > 1;
+      toolStripButton_NextPage.Enabled = curpage < maxpage;
+      mnu_markplane_1.Checked = markplane == 0;
+      mnu_markplane_2.Checked = markplane == 1;
+      mnu_markplane_3.Checked = markplane == 2;
+    }
+
+    // パネルボードからの処理依頼
+    private void CpBoard_ItemRequestNotify(object sender, CpbRequest request)
+    {
+      int index = CpBoard.SelectedLeftIndex;
+      if (index < 0 || index >= m_cidata.Items.Count) {
+        return;
+      }
+      CiItem ci = m_cidata.Items[index];
+      switch (request) {
+        case CpbRequest.DISPLAY_COMMENT:
+          toolStripStatusLabel_Size.Text = ci.OriginalWidth > 0 ? string.Format("{0}x{1}", ci.OriginalWidth, ci.OriginalHeight) : "";
+          toolStripStatusLabel_Bpp.Text = ci.OriginalBpp > 0 ? string.Format("{0}bpp", ci.OriginalBpp) : "";
+          toolStripStatusLabel_State.ForeColor = SystemColors.ControlText;
+          toolStripStatusLabel_State.Text = ci.Comment;
+          break;
+        case CpbRequest.RELOAD_THUMB: {
+          int bpp;
+          Bitmap bmp = CiImaging.LoadImageFile(ci.CiType, ci.OriginalFilename, out bpp);
+          if (bmp == null) {
+            CsWin32.CsBeep(MbSounds.MB_ICONEXCLAMATION);
+            break;
+          }
+          ci.OriginalWidth = (short)bmp.Width;
+          ci.OriginalHeight = (short)bmp.Height;
+          ci.OriginalBpp = (short)bpp;
+          ci.UpdateThumbnail(bmp);
+          bmp.Dispose();
+          m_cidata.Touched = true;
+          CpBoard.UpdateSelectedPanel();
+          break;
+        }
+        case CpbRequest.AUTOGEM_THUMB: {
+          CiItem first = CiData.LoadFirstCiItemIfImage(ci.OriginalFilename);
+          if (first == null) {
+            CsWin32.CsBeep(MbSounds.MB_ICONEXCLAMATION);
+            break;
+          }
+          ci.ThumbBuff = first.ThumbBuff;
+          ci.ThumbLeng = first.ThumbLeng;
+          ci.ThumbBitmap = first.ThumbBitmap;
+          m_cidata.Touched = true;
+          CpBoard.UpdateSelectedPanel();
+          break;
+        }
+        case CpbRequest.COPY_ORGFILE: {
+          string folder = _SelectFolder("オリジナルファイルのコピー先フォルダ");
+          if (folder == "") {
+            break;
+          }
+          try {
+            File.Copy(ci.OriginalFilename, Path.Combine(folder, Path.GetFileName(ci.OriginalFilename)), true);
+          } catch (Exception ex) {
+            MessageBox.Show(this, ex.Message, "オリジナルファイルのコピー", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+          }
+          break;
+        }
+        case CpbRequest.COPY_ORGFLNM_TOCLIP:
+          Clipboard.SetDataObject(ci.OriginalFilename, true);
+          break;
+        case CpbRequest.COPY_COMMENT_TOCLIP:
+          Clipboard.SetDataObject(ci.Comment, true);
+          break;
+        case CpbRequest.EDIT_ITEM:
+          mnu_itemedit.PerformClick();
+          break;
+        case CpbRequest.SHOW_INTERNAL:
+          mnu_view.PerformClick();
+          break;
+        case CpbRequest.SHOW_EXTERNAL:
+          mnu_viewext.PerformClick();
+          break;
+      }
+    }
+
+    // ワーカー窓の中断ボタン: WorkIDのワーカーを中断する
+    private void FormWorker_AbortButtonClick(object sender, EventArgs e)
+    {
+      switch (((FormWorker)sender).WorkID) {
+        case WORKID_ADDITEM: backgroundWorker1.CancelAsync(); break;
+        case WORKID_REBUILDTHUMB: backgroundWorker2.CancelAsync(); break;
+        case WORKID_EXISTCHECK: backgroundWorker3.CancelAsync(); break;
+        case WORKID_ORGFILECPMV: backgroundWorker4.CancelAsync(); break;
+      }
+    }
+
+    // プレーヤーの位置と音量を次回のために保持する
+    private void FormPlayAudio_FormClosed(object sender, FormClosedEventArgs e)
+    {
+      FormPlayAudio form = (FormPlayAudio)sender;
+      m_audio_location = form.Location;
+      m_audio_volume = form.Volume;
+      _VisibleMainForm(true);
+    }
+
+    private void FormPlayVideo_FormClosed(object sender, FormClosedEventArgs e)
+    {
+      FormPlayVideo form = (FormPlayVideo)sender;
+      m_video_location = form.Location;
+      m_video_volume = form.Volume;
+      m_video_panelsize = form.VideoPanelSize;
+      m_video_viewtype = form.VideoViewType;
+      _VisibleMainForm(true);
+    }
+
+    private void FormPlayImage_FormClosed(object sender, FormClosedEventArgs e)
+    {
+      _VisibleMainForm(true);
+    }
   }
 }

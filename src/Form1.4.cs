@@ -62,6 +62,12 @@ namespace Priverix
             menuStrip1.Enabled = true;
             toolStrip1.Enabled = true;
 
+            _NotifyMissingOriginals();
+        }
+
+        // 見つからないオリジナルファイルを一覧し、マークボタンでマークする
+        private void _NotifyMissingOriginals()
+        {
             // This also runs after a cancel, so failures found before the cancel are still
             // reported.
             if (m_list_notify.Count != 0)
@@ -182,6 +188,7 @@ namespace Priverix
 
                                 // 移動していた場合は移動先のオリジナルパスを書き込みます
                                 m_cidata.Items[i].OriginalFilename = dname;
+                                m_cidata.Touched = true;
                             }
                             catch
                             {

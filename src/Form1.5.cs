@@ -2,8 +2,8 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Factory7.CsWin32;
-using Factory7.CsImaging;
+using Factory7.Win32;
+using Factory7.Imaging;
 using System.Runtime.Versioning;
 #nullable disable warnings
 

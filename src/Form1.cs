@@ -295,6 +295,7 @@ namespace Priverix
 			m_lastfind_index = -1;
             /* 動的に親プロセスフルパスを取得する */
             m_appModnm = Application.ExecutablePath;
+            _WatchAllExit();
             /* コマンドラインにカタログファイルパスが指定されていたら初期オープンする */
             string[] args = System.Environment.GetCommandLineArgs();
             if( args.Length > 1 ){
