@@ -1081,7 +1081,7 @@ namespace Priverix
 		public bool ClipboardCheck(string typestr)
 		{
 			IDataObject k = Clipboard.GetDataObject();
-			if (k.GetDataPresent(typestr))
+			if (k != null && k.GetDataPresent(typestr))
 			{
 				return true;
 			}
@@ -1091,7 +1091,7 @@ namespace Priverix
 		public CiItem[] ClipboardGet(string typestr)
 		{
 			IDataObject k = Clipboard.GetDataObject();
-			if (k.GetDataPresent(typestr))
+			if (k != null && k.GetDataPresent(typestr))
 			{
 				List<CiItem> k2 = new List<CiItem>();
 				byte[] k2b = new byte[CiData.LEN_CIITEM];

@@ -99,7 +99,8 @@ namespace Priverix
 			}
 			pos += MAX_THUMBLEN;
 			// コメント（MAX_COMMENTLEN）
-			Encoding.GetEncoding(932).GetBytes(Comment, 0, Comment.Length, bytes, pos); pos += MAX_COMMENTLEN;
+			string comment = CutComment(Comment);
+			Encoding.GetEncoding(932).GetBytes(comment, 0, comment.Length, bytes, pos); pos += MAX_COMMENTLEN;
 			// カタログファイルに保存されていたインデックス値
 			bblk = BitConverter.GetBytes(SavedIndex);
 			Buffer.BlockCopy(bblk, 0, bytes, pos, bblk.Length); pos += 2;
@@ -200,6 +201,25 @@ namespace Priverix
 
 			return true;
 		}
+		/// <summary>
+		/// コメントを MAX_COMMENTLEN バイト（コードページ932）に収める。文字の途中では切らない
+		/// </summary>
+		internal static string CutComment(string s)
+		{
+			Encoding enc = Encoding.GetEncoding(932);
+			int bytes = 0;
+			int i = 0;
+			while (i < s.Length) {
+				int n = (char.IsHighSurrogate(s[i]) && i + 1 < s.Length) ? 2 : 1;
+				bytes += enc.GetByteCount(s.ToCharArray(i, n));
+				if (bytes > MAX_COMMENTLEN) {
+					break;
+				}
+				i += n;
+			}
+			return s.Substring(0, i);
+		}
+
 		public bool UpdateThumbnail(Bitmap bmp)
 		{
 			if (bmp == null)

@@ -931,10 +931,10 @@ namespace Priverix
     private void _FindPrevItem(string findstr, FindCondition fcvalue)
     {
       int index = -1;
-      // Searching backward starts just before the last hit. With no hit yet (-1) or a hit at 0, it
-      // wraps to the last item. A miss resets the position to -1, so the next search covers the
+      // Searching backward starts just before the last hit. With no hit yet (-1), a hit at 0 or a
+      // hit past the end of a catalogue that has since shrunk, it wraps to the last item. A miss resets the position to -1, so the next search covers the
       // whole list again.
-      int start = m_lastfind_index <= 0 ? m_cidata.Items.Count - 1 : m_lastfind_index - 1;
+      int start = (m_lastfind_index <= 0 || m_lastfind_index > m_cidata.Items.Count) ? m_cidata.Items.Count - 1 : m_lastfind_index - 1;
       for (int i = start; i >= 0; i--) {
         if (_CiItemFind(m_cidata.Items[i], fcvalue, findstr)) {
           index = i;

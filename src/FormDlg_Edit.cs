@@ -3,7 +3,6 @@ namespace Priverix {
     using System.ComponentModel;
     using System.Drawing;
     using System.IO;
-    using System.Text;
     using System.Windows.Forms;
 
 
@@ -34,7 +33,6 @@ namespace Priverix {
         int m_count;
         int m_result_code;
         Bitmap m_clip_bitmap;
-        Encoding m_enc = Encoding.GetEncoding(932);
 
         private System.ComponentModel.IContainer components = null;
         private Label lbl_index;
@@ -85,10 +83,10 @@ namespace Priverix {
 
         private void txt_comment_TextChanged(object sender, EventArgs e) {
             // コメントの長さを制限する
-            string s = txt_comment.Text;
-            if (m_enc.GetByteCount(s) <= CiItem.MAX_COMMENTLEN) return;
+            string s = CiItem.CutComment(txt_comment.Text);
+            if (s == txt_comment.Text) return;
             int sel = txt_comment.SelectionStart;
-            txt_comment.Text = _CutComment(s);
+            txt_comment.Text = s;
             txt_comment.SelectionStart = Math.Min(sel, txt_comment.Text.Length);
         }
 
@@ -125,22 +123,6 @@ namespace Priverix {
 
         void _UpdateIndexLabel() {
             lbl_index.Text = "項目 " + (m_index + 1).ToString() + " / " + m_count.ToString();
-        }
-
-        /// <summary>
-        /// Cuts at whole characters, so a double-byte character is never split.
-        /// </summary>
-        string _CutComment(string s) {
-            int bytes = 0;
-            int i = 0;
-            while (i < s.Length) {
-                int n = (char.IsHighSurrogate(s[i]) && i + 1 < s.Length) ? 2 : 1;
-                int b = m_enc.GetByteCount(s.ToCharArray(i, n));
-                if (bytes + b > CiItem.MAX_COMMENTLEN) break;
-                bytes += b;
-                i += n;
-            }
-            return s.Substring(0, i);
         }
 
         static string _GetTypeName(CiTypes ct) {
