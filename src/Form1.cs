@@ -385,7 +385,7 @@ namespace Priverix
 			Win32.CsWin32.CsWriteProfile("DefaultSlideParam", "SlideClear", m_default_slideparam.SlideClear, m_profile);
 			Win32.CsWin32.CsWriteProfile("DefaultSlideParam", "SlideZoom", m_default_slideparam.SlideZoom, m_profile);
 			Win32.CsWin32.CsWriteProfile("DefaultSlideParam", "SlideTopMost", m_default_slideparam.SlideTopMost, m_profile);
-			Win32.CsWin32.CsWriteProfile("DefaultSlideParam", "SlideGamma", m_default_slideparam.SlideGamma.ToString("#.0"), m_profile);
+			Win32.CsWin32.CsWriteProfile("DefaultSlideParam", "SlideGamma", m_default_slideparam.SlideGamma.ToString("R"), m_profile);
         }
         private void Form1_Resize(object sender, EventArgs e)
         {

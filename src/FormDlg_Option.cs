@@ -222,7 +222,7 @@ namespace Priverix
 			int pos = _Gamma2Pos(m_slParam.SlideGamma);
 			trackbar_gamma.Value = pos;
 			// This shows the stored gamma, not the slider's value, so the two can differ. For
-			// example, 0.7 maps to position -8, which reads back as 0.714 once the slider moves.
+			// example, 0.7 maps to position -9, which reads back as 0.690 once the slider moves.
 			lbl_gamma.Text = ((double)m_slParam.SlideGamma).ToString("0.000");
 
 			// An empty size means full screen. A zero dimension is shown as blank text.
@@ -422,13 +422,13 @@ namespace Priverix
 			int result;
 			if( gamma >= 1.0 ){
 				// (gamma - 1) * 20, so 5.0 gives 80.
-				result = (int)((gamma-1.0)*20);
+				result = (int)Math.Round((gamma-1.0)*20);
 			}
 			else {
-				// This inverts the negative branch of _Pos2Gamma: 0.2 gives 20 - 100 = -80. The
-				// cast truncates toward zero.
+				// This inverts the negative branch of _Pos2Gamma: 0.2 gives 20 - 100 = -80. Both
+				// branches round to the nearest position, so every position's gamma maps back to it.
 				double tmpval = 20.0 - (20.0/gamma);
-				result = (int)tmpval;	// truncate
+				result = (int)Math.Round(tmpval);
 			}
 			return result;
 		}
