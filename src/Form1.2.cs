@@ -1087,6 +1087,7 @@ namespace Priverix
       fsw.Changed += delegate { this.Close(); };
       fsw.Created += delegate { this.Close(); };
       fsw.EnableRaisingEvents = true;
+      this.FormClosed += delegate { fsw.Dispose(); };
     }
 
     // 印刷
@@ -1151,24 +1152,24 @@ namespace Priverix
       int cellh = 96 + 8 + (m_print_title ? lineh : 0);
       m_printnow_page++;
 
-      // ヘッダ: カタログ名と日時
+      // ヘッダ: カタログ名
       int top = area.Top;
-      if (m_print_cmnname || m_print_datetime) {
-        if (m_print_cmnname) {
-          g.DrawString(m_cmntitle, font, Brushes.Black, area.Left, top);
-        }
-        if (m_print_datetime) {
-          string dt = DateTime.Now.ToString("yyyy/MM/dd HH:mm");
-          g.DrawString(dt, font, Brushes.Black, area.Right - g.MeasureString(dt, font).Width, top);
-        }
+      if (m_print_cmnname) {
+        g.DrawString(m_cmntitle, font, Brushes.Black, area.Left, top);
         top += lineh * 2;
       }
-      // フッタ: ページ番号
+      // フッタ: ページ番号と印刷時刻
       int bottom = area.Bottom;
-      if (m_print_pageno) {
+      if (m_print_pageno || m_print_datetime) {
         bottom -= lineh;
+      }
+      if (m_print_pageno) {
         string pg = string.Format("- {0} -", m_printnow_page);
         g.DrawString(pg, font, Brushes.Black, area.Left + (area.Width - g.MeasureString(pg, font).Width) / 2, bottom);
+      }
+      if (m_print_datetime) {
+        string dt = DateTime.Now.ToString("yyyy/MM/dd HH:mm");
+        g.DrawString(dt, font, Brushes.Black, area.Right - g.MeasureString(dt, font).Width, bottom);
       }
       int cols = Math.Max(area.Width / cellw, 1);
       int rows = Math.Max((bottom - top) / cellh, 1);
