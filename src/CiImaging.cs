@@ -103,10 +103,16 @@ namespace Priverix
 				// うフォーマットであったりする。
 				// 描画以外のハンドリングを行うのであれば、PixelFormat.Format32bppARGB と言った様な標準的
 				// なフォーマットで再描画しておくのが吉である。
-				original_bpp = Image.GetPixelFormatSize(bmp.PixelFormat);
-				// Copying into a new Bitmap gives a standard 32bpp ARGB image. The bits per pixel
-				// of the source format are taken before the copy, because the copy loses them.
-				bmp = new Bitmap(bmp);
+				try {
+					original_bpp = Image.GetPixelFormatSize(bmp.PixelFormat);
+					// Copying into a new Bitmap gives a standard 32bpp ARGB image. The bits per pixel
+					// of the source format are taken before the copy, because the copy loses them.
+					bmp = new Bitmap(bmp);
+				} catch (Exception exp3) {
+					// Mono の Bitmap(Stream) は読めないデータでも例外にせず、最初の参照で例外になる
+					emg = exp3.Message;
+					return null;
+				}
 			}
 			return bmp;
 		}
@@ -154,7 +160,12 @@ namespace Priverix
 			// 描画以外のハンドリングを行うのであれば、PixelFormat.Format32bppARGB と言った様な標準的
 			// なフォーマットで再描画しておくのが吉である。
 			if (srcbmp != null) {
-				srcbmp = new Bitmap(srcbmp);
+				try {
+					srcbmp = new Bitmap(srcbmp);
+				} catch (Exception exp3) {
+					emg = exp3.Message;
+					return null;
+				}
 			}
 			return srcbmp;
 		}
