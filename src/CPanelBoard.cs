@@ -984,6 +984,7 @@ namespace Priverix
 					m_cp_selectL.ThumbBitmap = (Bitmap)GetDefaultThumb(m_cidata.Items[m_left_index].CiType);
 				}
 				m_cp_selectL.Title = m_cidata.Items[m_left_index].Title;
+				m_cp_selectL.CiType = m_cidata.Items[m_left_index].CiType;
 				m_cp_selectL.Invalidate();
 				//<表示中パネルを更新した事を通知>
 				if (PageChanged != null)

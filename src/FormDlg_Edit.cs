@@ -97,7 +97,12 @@ namespace Priverix {
 
         private void btn_clip_Click(object sender, EventArgs e) {
             // クリップボードの画像をサムネイルにする
-            Image img = Clipboard.GetImage();
+            Image img = null;
+            try {
+                img = Clipboard.GetImage();
+            } catch (Exception) {
+                // 読み取れない画像は無いものとする
+            }
             if (img != null) {
                 m_clip_bitmap = new Bitmap(img);
                 img.Dispose();

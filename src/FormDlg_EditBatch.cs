@@ -3,6 +3,8 @@ namespace Priverix {
     using System.ComponentModel;
     using System.Drawing;
     using System.Windows.Forms;
+    using Factory7;
+    using Factory7.Win32;
 
 
     /// <summary>
@@ -67,6 +69,12 @@ namespace Priverix {
         }
 
         private void btn_ok_Click(object sender, EventArgs e) {
+            // 空の文字列は置換できない
+            if (txt_before.Text == "") {
+                CsWin32.CsBeep(MbSounds.MB_ICONEXCLAMATION);
+                txt_before.Focus();
+                return;
+            }
             int i0 = (int)nud_from.Value - 1;
             int i1 = (int)nud_to.Value - 1;
             m_index_from = Math.Min(i0, i1);
