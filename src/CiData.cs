@@ -692,7 +692,7 @@ namespace Priverix {
 			}
 		}
 
-		/// <summary>Itemの列をソートする. ソート後の並びをSortWorkNoに保存し、以後のソートで安定ソートを保てるようにする</summary>
+		/// <summary>Itemの列をソートする. ソート前の並びをSortWorkNoに保存し、同じ値の項目は今の順序を保つ(安定ソート)</summary>
 		/// <param name="sort_type">ソートタイプ. 0=>名前(OriginalFilename)/1=>種別(CiType後に作業順)/2=>(コメント後に作業順)/3=>保存順</param>
 		/// <param name="sort_order">ソート順. 0=>昇順/1=>降順</param>
 		public void Sort(int sort_type, int sort_order, bool ignore_case)
@@ -700,13 +700,12 @@ namespace Priverix {
 			if(Items.Count == 0){
 				return;
 			}
-		
-			CiItemSort comparer = new CiItemSort(sort_type, sort_order, ignore_case);
-			Items.Sort(comparer);
-			
 			for(int i=0;i<Items.Count;i++){
 				Items[i].SortWorkNo = i;
 			}
+		
+			CiItemSort comparer = new CiItemSort(sort_type, sort_order, ignore_case);
+			Items.Sort(comparer);
 			
 			m_touched = true;
 		}

@@ -371,6 +371,7 @@ namespace Priverix
                         m_cidata.InsertCiItem(idx, cis[0]);
                     } else {
                         m_cidata.AddCiItem(cis[0]);
+                        idx = m_cidata.Items.Count-1;
                     }
                     CpBoard.SelectedLeftIndex = idx;
                 } else if (idrop == -3){    //(-3)なら末尾に移動
