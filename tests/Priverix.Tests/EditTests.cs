@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -28,7 +27,7 @@ namespace Priverix.Tests
 				index = Ui.Get<Label>(d, "lbl_index").Text;
 				type = Ui.Get<Label>(d, "lbl_type").Text;
 				name = Ui.Get<TextBox>(d, "txt_filename").Text;
-				Pick(jpg);
+				Ui.PickFile(jpg);
 				Ui.Get<Button>(d, "btn_browse").PerformClick();
 				Ui.Get<TextBox>(d, "txt_comment").Text = "新しいコメント";
 				Ui.Get<Button>(d, "btn_ok").PerformClick();
@@ -67,7 +66,7 @@ namespace Priverix.Tests
 			cancel();
 			Hold(Keys.Alt);
 			try {
-				DoubleClick(Panels(f)[0]);
+				DoubleClick(Ui.Panel(f, 0));
 			} finally {
 				Hold(Keys.None);
 			}
@@ -116,8 +115,8 @@ namespace Priverix.Tests
 			});
 			Ui.Click(f, "mnu_itemedit");
 			Assert.Equal(CiTypes.FF_CAT, Ui.Data(f).Items[0].CiType);
-			Assert.Equal(CiTypes.FF_CAT, Panels(f)[0].CiType);
-			Press(Panels(f)[0], MouseButtons.Right);
+			Assert.Equal(CiTypes.FF_CAT, Ui.Panel(f, 0).CiType);
+			Ui.Press(f, 0, MouseButtons.Right);
 			Assert.True(Item(f, "mnu_thumb_autogen").Enabled);
 			Assert.False(Item(f, "mnu_thumb_reload").Enabled);
 			Menu(f).Close();
@@ -172,7 +171,7 @@ namespace Priverix.Tests
 			string pics = Directory.CreateDirectory(Path.Combine(home, "pics")).FullName;
 			string pic = Make.Image(pics, "pic.png", 50, 20);
 			Edit(d => Ui.Get<Button>(d, "btn_imgfile").PerformClick());
-			Pick(pic);
+			Ui.PickFile(pic);
 			Ui.Click(f, "mnu_itemedit");
 			Assert.Equal(new Size(50, 20), ci.ThumbBitmap.Size);
 			Assert.Equal(40, ci.OriginalWidth);
@@ -183,7 +182,7 @@ namespace Priverix.Tests
 			Ui.Data(f).Touched = false;
 			Bitmap kept = ci.ThumbBitmap;
 			Edit(d => Ui.Get<Button>(d, "btn_imgfile").PerformClick());
-			Next(IsCommonDialog, d => ((Button)d.CancelButton).PerformClick());
+			Ui.OnModal(Ui.IsCommonDialog, d => ((Button)d.CancelButton).PerformClick());
 			Ui.Click(f, "mnu_itemedit");
 			Assert.Same(kept, ci.ThumbBitmap);
 			Assert.False(Ui.Data(f).Touched);
@@ -273,11 +272,11 @@ namespace Priverix.Tests
 			string home = Ui.NewHome();
 			string pic = Make.Image(home, "pic.png", 40, 30);
 			string cat = Make.Catalogue(Path.Combine(home, "sub.cmn"), pic);
-			Form1 f = Open(home, pic, cat, Song(home));
+			Form1 f = Open(home, pic, cat, Make.Midi(home, "song.mid", "曲"));
 			bool[] reload = new bool[3], autogen = new bool[3];
 			for (int i = 0; i < 3; i++) {
-				Press(Panels(f)[i], MouseButtons.Left);
-				Press(Panels(f)[i], MouseButtons.Right);
+				Ui.Press(f, i, MouseButtons.Left);
+				Ui.Press(f, i, MouseButtons.Right);
 				reload[i] = Item(f, "mnu_thumb_reload").Enabled;
 				autogen[i] = Item(f, "mnu_thumb_autogen").Enabled;
 				Menu(f).Close();
@@ -313,7 +312,7 @@ namespace Priverix.Tests
 			string home = Ui.NewHome();
 			string[] imgs = { Make.Image(home, "first.png", 50, 20), Make.Image(home, "second.png", 40, 30) };
 			string withImage = Make.Catalogue(Path.Combine(home, "img.cmn"), imgs);
-			string withSong = Make.Catalogue(Path.Combine(home, "song.cmn"), Song(home), imgs[1]);
+			string withSong = Make.Catalogue(Path.Combine(home, "song.cmn"), Make.Midi(home, "song.mid", "曲"), imgs[1]);
 			Form1 f = Open(home, withImage, withSong);
 			Choose(f, 0, "mnu_thumb_autogen");
 			CiItem ci = Ui.Data(f).Items[0];
@@ -340,15 +339,15 @@ namespace Priverix.Tests
 			string dest = Directory.CreateDirectory(Path.Combine(home, "dest")).FullName;
 			Form1 f = Open(home, imgs);
 			string start = null;
-			PickFolder(dest, s => start = s);
+			Ui.PickFolder(dest, s => start = s);
 			Choose(f, 0, "mnu_orgfile_copy");
 			Assert.True(File.Exists(Path.Combine(dest, "img00.png")));
 
 			// The second time starts in that folder; the original is gone.
 			File.Delete(imgs[0]);
 			string caption = null;
-			PickFolder(dest, s => start = s);
-			Next(d => d.GetType().Name == "MessageBoxForm", d => {
+			Ui.PickFolder(dest, s => start = s);
+			Ui.OnModal(d => d.GetType().Name == "MessageBoxForm", d => {
 				caption = d.Text;
 				d.DialogResult = DialogResult.OK;
 			});
@@ -381,22 +380,22 @@ namespace Priverix.Tests
 			File.Delete(imgs[0]);
 			int boxes = 0;
 			string caption = null;
-			Next(d => d.GetType().Name == "MessageBoxForm", d => {
+			Ui.OnModal(d => d.GetType().Name == "MessageBoxForm", d => {
 				boxes++;
 				caption = d.Text;
 				d.DialogResult = DialogResult.OK;
 			});
-			DoubleClick(Panels(f)[0]);
+			DoubleClick(Ui.Panel(f, 0));
 			Assert.Equal("カタログ項目の表示", caption);
 
 			// The shell is asked (and can't open a missing file) without a message.
-			Timer box = Next(d => d.GetType().Name == "MessageBoxForm", d => {
+			Timer box = Ui.OnModal(d => d.GetType().Name == "MessageBoxForm", d => {
 				boxes++;
 				d.DialogResult = DialogResult.OK;
 			});
 			Hold(Keys.Shift);
 			try {
-				DoubleClick(Panels(f)[0]);
+				DoubleClick(Ui.Panel(f, 0));
 			} finally {
 				Hold(Keys.None);
 			}
@@ -423,18 +422,6 @@ namespace Priverix.Tests
 			f.Close();
 		}
 
-		static string Song(string home)
-		{
-			string path = Path.Combine(home, "song.mid");
-			File.WriteAllBytes(path, new byte[] { 0x4D, 0x54, 0x68, 0x64, 0, 0, 0, 6, 0, 0, 0, 1, 0, 0x60 });
-			return path;
-		}
-
-		static List<CPanel> Panels(Form1 f)
-		{
-			return Ui.Get<List<CPanel>>(Ui.Board(f), "m_panel_list");
-		}
-
 		static Bitmap Thumb(CPanel p)
 		{
 			return Ui.Get<Bitmap>(p, "m_thumbmp");
@@ -448,14 +435,6 @@ namespace Priverix.Tests
 		static ToolStripMenuItem Item(Form1 f, string name)
 		{
 			return Ui.Get<ToolStripMenuItem>(Ui.Board(f), name);
-		}
-
-		static void Press(CPanel p, MouseButtons button)
-		{
-			MouseEventArgs e = new MouseEventArgs(button, 1, 30, 30, 0);
-			Ui.Call(p, "OnMouseDown", e);
-			Ui.Call(p, "OnMouseUp", e);
-			Ui.Pump();
 		}
 
 		static void DoubleClick(CPanel p)
@@ -475,8 +454,8 @@ namespace Priverix.Tests
 		/// <summary>Selects the panel, right-clicks it and clicks the menu item.</summary>
 		static void Choose(Form1 f, int panel, string item)
 		{
-			Press(Panels(f)[panel], MouseButtons.Left);
-			Press(Panels(f)[panel], MouseButtons.Right);
+			Ui.Press(f, panel, MouseButtons.Left);
+			Ui.Press(f, panel, MouseButtons.Right);
 			Choose(f, item);
 		}
 
@@ -494,67 +473,14 @@ namespace Priverix.Tests
 			state[(int)Keys.Menu] = (byte)((keys & Keys.Alt) != 0 ? 0x80 : 0);
 		}
 
-		/// <summary>Acts on the next modal window that matches, once it shows.</summary>
-		static Timer Next(Func<Form, bool> match, Action<Form> act)
-		{
-			Timer t = new Timer();
-			t.Interval = 50;
-			t.Tick += delegate {
-				Form f = Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal && x.Visible);
-				if (f == null || !match(f)) {
-					return;
-				}
-				t.Stop();
-				t.Dispose();
-				act(f);
-			};
-			t.Start();
-			return t;
-		}
-
 		static void Edit(Action<FormDlg_Edit> act)
 		{
-			Next(d => d is FormDlg_Edit, d => act((FormDlg_Edit)d));
+			Ui.OnModal(d => d is FormDlg_Edit, d => act((FormDlg_Edit)d));
 		}
 
 		static void Batch(Action<FormDlg_EditBatch> act)
 		{
-			Next(d => d is FormDlg_EditBatch, d => act((FormDlg_EditBatch)d));
-		}
-
-		/// <summary>
-		/// Mono's file and folder dialogs run in a CommonDialog.DialogForm whose owner is the dialog.
-		/// A file dialog counts once its folder listing thread has ended: closed under that thread,
-		/// Mono's dialog crashes or deadlocks.
-		/// </summary>
-		static bool IsCommonDialog(Form f)
-		{
-			if (f.GetType().Name != "DialogForm") {
-				return false;
-			}
-			FileDialog fd = Ui.Get<object>(f, "owner") as FileDialog;
-			if (fd == null) {
-				return true;
-			}
-			object vfs = typeof(FileDialog).GetField("vfs", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(fd);
-			System.Threading.Thread worker = Ui.Get<System.Threading.Thread>(vfs, "worker");
-			return worker == null || !worker.IsAlive;
-		}
-
-		static void Pick(string path)
-		{
-			Next(IsCommonDialog, d => Ui.PickFile(path));
-		}
-
-		/// <summary>Answers the next folder dialog with the folder and OK; seen gets the folder it started in.</summary>
-		static void PickFolder(string folder, Action<string> seen)
-		{
-			Next(IsCommonDialog, d => {
-				FolderBrowserDialog fbd = Ui.Get<FolderBrowserDialog>(d, "owner");
-				seen(fbd.SelectedPath);
-				fbd.SelectedPath = folder;
-				((Button)d.AcceptButton).PerformClick();
-			});
+			Ui.OnModal(d => d is FormDlg_EditBatch, d => act((FormDlg_EditBatch)d));
 		}
 	}
 }

@@ -31,9 +31,7 @@ namespace Priverix.Tests
 		{
 			string home = Ui.NewHome();
 			string cmn = Make.Catalogue(Path.Combine(home, "start.cmn"), Make.Images(home, 2));
-			ProcessStartInfo psi = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\"", new Uri(typeof(Form1).Assembly.CodeBase).LocalPath, cmn));
-			psi.UseShellExecute = false;
-			Process p = Process.Start(psi);
+			Process p = Ui.StartProgram(cmn);
 			string profile = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), @"SampleWorks\Priverix", "Priverix.ini");
 			// A catalogue that opened goes to the top of the recent list at once.
 			string first = "";

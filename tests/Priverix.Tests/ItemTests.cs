@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 using Factory7.Win32;
 using Xunit;
@@ -25,9 +24,9 @@ namespace Priverix.Tests
 				Make.Image(home, "b.png", 40, 30),
 				Magick(home, "c.bmp", "-size 20x10 xc:green -type truecolor", "BMP3:"),
 				Magick(home, "d.tga", "-size 30x20 gradient:yellow-blue -type truecolor"),
-				Mp3(home, "e.mp3", "The Artist", "A Song"),
-				Midi(home, "f.mid", "テスト曲"),
-				Wav(home, "g.wav"),
+				Make.Mp3(home, "e.mp3", 1, "The Artist", "A Song"),
+				Make.Midi(home, "f.mid", "テスト曲"),
+				Make.Wav(home, "g.wav", 100),
 				Make.Catalogue(Path.Combine(home, "other.cmn"), Make.Image(home, "x.png", 10, 10)),
 			};
 			StringWriter err = new StringWriter();
@@ -39,7 +38,7 @@ namespace Priverix.Tests
 			Form1 f = Ui.Main();
 			PickFiles(files);
 			Ui.Key(f, Keys.Insert);
-			WaitForWorker(f);
+			Ui.WaitWorker(f);
 
 			CiData data = Ui.Data(f);
 			Assert.Equal(files.OrderBy(x => x), data.Items.Select(i => i.OriginalFilename).OrderBy(x => x));
@@ -74,7 +73,7 @@ namespace Priverix.Tests
 			string folder = Path.Combine(home, "pics");
 			Directory.CreateDirectory(folder);
 			string inner = Make.Image(folder, "in.jpg", 20, 20);
-			Wav(folder, "in.wav");
+			Make.Wav(folder, "in.wav", 100);
 			Form1 f = Ui.Main();
 
 			DataObject files = new DataObject(DataFormats.FileDrop, new[] { folder, loose });
@@ -85,7 +84,7 @@ namespace Priverix.Tests
 				Ui.Get<Button>(dlg, "btn_ok").PerformClick();
 			});
 			Drop(f, files, Point.Empty);
-			WaitForWorker(f);
+			Ui.WaitWorker(f);
 			Assert.Equal(new[] { folder }, asked);
 			Assert.Equal(new[] { loose, inner }, Ui.Data(f).Items.Select(i => i.OriginalFilename));
 			// Nothing dropped from outside is taken when it carries neither files nor panels.
@@ -105,12 +104,12 @@ namespace Priverix.Tests
 			Directory.CreateDirectory(deeper);
 			Directory.CreateDirectory(Path.Combine(top, "empty"));
 			string t1 = Make.Image(top, "t1.png", 10, 10);
-			string t2 = Wav(top, "t2.wav");
+			string t2 = Make.Wav(top, "t2.wav", 100);
 			string note = Path.Combine(top, "note.txt");
 			File.WriteAllText(note, "x");
 			Make.Image(a, "a1.png", 10, 10);
 			string d1 = Make.Image(deep, "d1.png", 10, 10);
-			string d2 = Wav(deep, "d2.wav");
+			string d2 = Make.Wav(deep, "d2.wav", 100);
 			string e1 = Make.Image(deeper, "e1.jpg", 10, 10);
 			Form1 f = Ui.Main();
 			Ui.Data(f).AddCiItem(new CiItem(t1));
@@ -175,12 +174,9 @@ namespace Priverix.Tests
 			Assert.Equal(f.Left + (f.Width - w.Width) / 2, w.Left);
 			Assert.Equal(f.Top + (f.Height - w.Height) / 2, w.Top);
 
-			Stopwatch sw = Stopwatch.StartNew();
-			while (Ui.Data(f).Items.Count == 0 && sw.ElapsedMilliseconds < 30000) {
-				Application.DoEvents();
-			}
+			Ui.PumpUntil(() => Ui.Data(f).Items.Count > 0, 30000);
 			Ui.Find<Button>(w).PerformClick();
-			WaitForWorker(f);
+			Ui.WaitWorker(f);
 			int added = Ui.Data(f).Items.Count;
 			Assert.InRange(added, 1, 39);
 			Assert.Equal(names.Take(added), Ui.Data(f).Items.Select(i => i.OriginalFilename));
@@ -332,8 +328,8 @@ namespace Priverix.Tests
 			Assert.False(Ui.Get<ToolStripMenuItem>(g, "mnu_itemsort").Enabled);
 
 			// Left click picks item 1, right click on item 3 the end of the range.
-			Press(f, 1, MouseButtons.Left);
-			Press(f, 3, MouseButtons.Right);
+			Ui.Press(f, 1, MouseButtons.Left);
+			Ui.Press(f, 3, MouseButtons.Right);
 			Ui.Key(f, Keys.Control | Keys.C);
 			Ui.Call(g, "toolStripMenuItem2_DropDownOpening", edit, EventArgs.Empty);
 			Assert.True(paste.Enabled);
@@ -370,8 +366,8 @@ namespace Priverix.Tests
 			CPanelBoard board = Ui.Board(f);
 
 			// Items 1..2 dragged onto the panel of item 0 of the same board.
-			Press(f, 1, MouseButtons.Left);
-			Press(f, 2, MouseButtons.Right);
+			Ui.Press(f, 1, MouseButtons.Left);
+			Ui.Press(f, 2, MouseButtons.Right);
 			DataObject drag = StartDrag(board);
 			Assert.Equal(DragDropEffects.Move, Over(f, drag, 0));
 			Drop(f, drag, Centre(f, 0));
@@ -380,8 +376,8 @@ namespace Priverix.Tests
 			Assert.Equal(0, board.SelectedLeftIndex);
 			Assert.Equal(1, board.SelectedRightIndex);
 			// The board's top-left margin stands for the page before: from page 1 that is the first place.
-			Press(f, 1, MouseButtons.Right);
-			Press(f, 5, MouseButtons.Left);
+			Ui.Press(f, 1, MouseButtons.Right);
+			Ui.Press(f, 5, MouseButtons.Left);
 			drag = StartDrag(board);
 			Drop(f, drag, board.PointToScreen(new Point(1, 1)));
 			Ui.Set(board, "m_drag_owner", false);
@@ -493,7 +489,7 @@ namespace Priverix.Tests
 			string home = Ui.NewHome();
 			string b = Make.Image(home, "b.png", 10, 10);
 			string c = Make.Image(home, "C.jpg", 10, 10);
-			string a = Wav(home, "a.wav");
+			string a = Make.Wav(home, "a.wav", 100);
 			string d = Make.Image(home, "D.bmp", 10, 10);
 			Form1 f = Ui.Main();
 			Ui.Call(f, "_OpenCMN", Make.Catalogue(Path.Combine(home, "sort.cmn"), b, c, a, d));
@@ -506,7 +502,7 @@ namespace Priverix.Tests
 
 			Ui.Click(f, "toolStripButton_Sort1");
 			Assert.Equal(new[] { "a.wav", "b.png", "C.jpg", "D.bmp" }, order());
-			Assert.Equal("a.wav", Ui.Board(f).Controls.OfType<CPanel>().Single(p => p.IndexOfItems == 0).Title);
+			Assert.Equal("a.wav", Ui.Panel(f, 0).Title);
 			Ui.Get<ToolStripSplitButton>(f, "toolStripSplitButton_SortOrder").PerformButtonClick();
 			Ui.Pump();
 			Assert.True(Ui.Get<ToolStripMenuItem>(f, "btnmnu_descending").Checked);
@@ -578,81 +574,14 @@ namespace Priverix.Tests
 			return path;
 		}
 
-		static string Mp3(string dir, string name, string artist, string song)
-		{
-			List<byte> bytes = new List<byte> { 0xFF, 0xFB, 0x90, 0x00 };
-			bytes.AddRange(new byte[400]);
-			bytes.AddRange(Encoding.ASCII.GetBytes("TAG"));
-			foreach (string field in new[] { song, artist, "" }) {
-				byte[] b = new byte[30];
-				Encoding.GetEncoding(932).GetBytes(field).CopyTo(b, 0);
-				bytes.AddRange(b);
-			}
-			bytes.AddRange(Encoding.ASCII.GetBytes("2020"));
-			bytes.AddRange(new byte[30]);
-			bytes.Add(12);
-			string path = Path.Combine(dir, name);
-			File.WriteAllBytes(path, bytes.ToArray());
-			return path;
-		}
-
-		static string Midi(string dir, string name, string track)
-		{
-			byte[] title = Encoding.GetEncoding(932).GetBytes(track);
-			List<byte> trk = new List<byte> { 0x00, 0xFF, 0x03, (byte)title.Length };
-			trk.AddRange(title);
-			trk.AddRange(new byte[] { 0x00, 0x90, 0x3C, 0x40, 0x60, 0x80, 0x3C, 0x40, 0x00, 0xFF, 0x2F, 0x00 });
-			List<byte> smf = new List<byte>();
-			smf.AddRange(Encoding.ASCII.GetBytes("MThd"));
-			smf.AddRange(new byte[] { 0, 0, 0, 6, 0, 0, 0, 1, 0, 96 });
-			smf.AddRange(Encoding.ASCII.GetBytes("MTrk"));
-			smf.AddRange(new byte[] { 0, 0, 0, (byte)trk.Count });
-			smf.AddRange(trk);
-			string path = Path.Combine(dir, name);
-			File.WriteAllBytes(path, smf.ToArray());
-			return path;
-		}
-
-		static string Wav(string dir, string name)
-		{
-			string path = Path.Combine(dir, name);
-			using (BinaryWriter w = new BinaryWriter(File.Create(path))) {
-				w.Write(Encoding.ASCII.GetBytes("RIFF"));
-				w.Write(36 + 800);
-				w.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
-				w.Write(16);
-				w.Write((short)1);
-				w.Write((short)1);
-				w.Write(8000);
-				w.Write(16000);
-				w.Write((short)2);
-				w.Write((short)16);
-				w.Write(Encoding.ASCII.GetBytes("data"));
-				w.Write(800);
-				w.Write(new byte[800]);
-			}
-			return path;
-		}
-
 		/// <summary>Selects files in the list of the multi-select file dialog that opens next, once it is filled, and presses OK.</summary>
 		static void PickFiles(string[] files)
 		{
-			Ui.OnModal(f => {
-				ListView list = Ui.Find<ListView>(f);
-				Timer t = new Timer();
-				t.Interval = 50;
-				t.Tick += delegate {
-					if (list.Items.Count == 0) {
-						return;
-					}
-					t.Stop();
-					t.Dispose();
-					foreach (ListViewItem i in list.Items) {
-						i.Selected = files.Select(Path.GetFileName).Contains(i.Text);
-					}
-					((Button)f.AcceptButton).PerformClick();
-				};
-				t.Start();
+			Ui.OnModal(f => Ui.IsCommonDialog(f) && Ui.Find<ListView>(f).Items.Count > 0, f => {
+				foreach (ListViewItem i in Ui.Find<ListView>(f).Items) {
+					i.Selected = files.Select(Path.GetFileName).Contains(i.Text);
+				}
+				((Button)f.AcceptButton).PerformClick();
 			});
 		}
 
@@ -661,40 +590,22 @@ namespace Priverix.Tests
 			return new[] { ci.OriginalWidth, ci.OriginalHeight, ci.OriginalBpp };
 		}
 
-		static void WaitForWorker(Form1 f)
-		{
-			System.ComponentModel.BackgroundWorker bgw = Ui.Get<System.ComponentModel.BackgroundWorker>(f, "backgroundWorker1");
-			Stopwatch sw = Stopwatch.StartNew();
-			while ((bgw.IsBusy || Ui.Get<FormWorker>(f, "m_formworker") != null) && sw.ElapsedMilliseconds < 30000) {
-				Application.DoEvents();
-				System.Threading.Thread.Sleep(10);
-			}
-			Assert.False(bgw.IsBusy);
-			Ui.Pump();
-		}
-
-		/// <summary>Answers the next type-select dialogs in turn, each once it is up; gives the folders they asked for.</summary>
+		/// <summary>
+		/// Answers the next type-select dialogs in turn, each a tick after it shows (once its Shown
+		/// has ticked the boxes); gives the folders they asked for.
+		/// </summary>
 		static List<string> Dialogs(params Action<Form>[] acts)
 		{
 			List<string> folders = new List<string>();
-			Form seen = null;
-			Timer t = new Timer();
-			t.Interval = 50;
-			t.Tick += delegate {
-				Form dlg = Application.OpenForms.OfType<FormDlg_TypeSelect>().LastOrDefault(x => x.Modal && x.Visible);
-				if (dlg == null || dlg != seen) {
-					seen = dlg;
-					return;
-				}
-				seen = null;
+			Action next = null;
+			next = () => Ui.OnModal(x => x is FormDlg_TypeSelect, shown => Ui.OnModal(x => x == shown, dlg => {
 				folders.Add(Ui.Get<Label>(dlg, "lbl_foldernm").Text);
-				if (folders.Count == acts.Length) {
-					t.Stop();
-					t.Dispose();
+				if (folders.Count < acts.Length) {
+					next();
 				}
 				acts[folders.Count - 1](dlg);
-			};
-			t.Start();
+			}));
+			next();
 			return folders;
 		}
 
@@ -727,21 +638,9 @@ namespace Priverix.Tests
 			return data;
 		}
 
-		static CPanel Panel(Form1 f, int index)
-		{
-			return Ui.Board(f).Controls.OfType<CPanel>().Single(p => p.IndexOfItems == index);
-		}
-
-		static void Press(Form1 f, int index, MouseButtons button)
-		{
-			Ui.Call(Panel(f, index), "OnMouseDown", new MouseEventArgs(button, 1, 10, 10, 0));
-			Ui.Call(Panel(f, index), "OnMouseUp", new MouseEventArgs(button, 1, 10, 10, 0));
-			Ui.Pump();
-		}
-
 		static Point Centre(Form1 f, int index)
 		{
-			CPanel p = Panel(f, index);
+			CPanel p = Ui.Panel(f, index);
 			return p.PointToScreen(new Point(p.Width / 2, p.Height / 2));
 		}
 

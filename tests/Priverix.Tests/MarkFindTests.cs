@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -28,7 +26,7 @@ namespace Priverix.Tests
 
 			Ui.Key(f, Keys.Space);
 			Assert.Equal(1, data.Items[0].SlideMark[0]);
-			Assert.Equal(1, Panel(board, 0).Marked);
+			Assert.Equal(1, Ui.Panel(f, 0).Marked);
 			Assert.True(data.Touched);
 			Ui.Get<ToolStripItem>(board, "mnu_mark_flip").PerformClick();
 			Assert.Equal(0, data.Items[0].SlideMark[0]);
@@ -42,7 +40,7 @@ namespace Priverix.Tests
 			Assert.True(Ui.Get<ToolStripMenuItem>(f, "mnu_markplane_2").Checked);
 			Assert.False(Ui.Get<ToolStripMenuItem>(f, "mnu_markplane_1").Checked);
 			Assert.EndsWith("マーク2", f.Text);
-			Assert.Equal(0, Panel(board, 0).Marked);
+			Assert.Equal(0, Ui.Panel(f, 0).Marked);
 			Assert.False(MarkedCommandsEnabled(f));
 			Ui.Click(f, "mnu_markallon");
 			Assert.All(data.Items, i => Assert.Equal(1, i.SlideMark[1]));
@@ -57,10 +55,10 @@ namespace Priverix.Tests
 			Ui.Key(f, Keys.Control | Keys.M);
 			Assert.Equal(0, board.MarkPlane);
 			Assert.True(Ui.Get<ToolStripMenuItem>(f, "mnu_markplane_1").Checked);
-			Assert.Equal(1, Panel(board, 2).Marked);
+			Assert.Equal(1, Ui.Panel(f, 2).Marked);
 			Ui.Click(f, "mnu_markalloff");
 			Assert.All(data.Items, i => Assert.Equal(0, i.SlideMark[0]));
-			Assert.Equal(0, Panel(board, 2).Marked);
+			Assert.Equal(0, Ui.Panel(f, 2).Marked);
 			data.Touched = false;
 			f.Close();
 		}
@@ -81,12 +79,12 @@ namespace Priverix.Tests
 			StringWriter err = new StringWriter();
 			Console.SetError(err);
 			string copies = Directory.CreateDirectory(Path.Combine(home, "copies")).FullName;
-			PickFolder(copies);
+			Ui.PickFolder(copies);
 			Ui.Get<ToolStripItem>(f, "mnu_copymarkeditem").PerformClick();
 			FormWorker worker = Ui.Get<FormWorker>(f, "m_formworker");
 			Assert.Equal(5, worker.WorkID);
 			Assert.Equal(2, Ui.Get<ProgressBar>(worker, "progressBar1").Maximum);
-			WaitWorker(f);
+			Ui.WaitWorker(f);
 			Assert.Equal(new[] { "img00.png", "img02.png" }, Directory.GetFiles(copies).Select(Path.GetFileName).OrderBy(n => n));
 			Assert.True(imgs.All(File.Exists));
 			Assert.False(data.Touched);
@@ -94,9 +92,9 @@ namespace Priverix.Tests
 			Assert.True(Ui.Get<MenuStrip>(f, "menuStrip1").Enabled);
 
 			string moved = Directory.CreateDirectory(Path.Combine(home, "moved")).FullName;
-			PickFolder(moved);
+			Ui.PickFolder(moved);
 			Ui.Click(f, "mnu_movemarkeditem");
-			WaitWorker(f);
+			Ui.WaitWorker(f);
 			Assert.Equal(Path.Combine(moved, "img00.png"), data.Items[0].OriginalFilename);
 			Assert.Equal(imgs[1], data.Items[1].OriginalFilename);
 			Assert.Equal(Path.Combine(moved, "img02.png"), data.Items[2].OriginalFilename);
@@ -129,14 +127,14 @@ namespace Priverix.Tests
 			Console.SetError(err);
 			string[][] rows = null;
 			bool markVisible = true;
-			OnForm<FormNotify>(n => {
+			Ui.OnModal(n => n is FormNotify, n => {
 				rows = Ui.Get<ListView>(n, "lvw_notify").Items.Cast<ListViewItem>().Select(i => new[] { i.Text, i.SubItems[1].Text }).ToArray();
 				markVisible = Ui.Get<Button>(n, "btn_mark").Visible;
 				Ui.Get<Button>(n, "btn_close").PerformClick();
 			});
-			PickFolder(target);
+			Ui.PickFolder(target);
 			Ui.Click(f, "mnu_movemarkeditem");
-			WaitWorker(f);
+			Ui.WaitWorker(f);
 			Assert.Equal(new[] {
 				new[] { "ファイルの移動に失敗しました.", imgs[1] },
 				new[] { "オリジナルファイルが見つかりません.", imgs[2] },
@@ -400,7 +398,7 @@ namespace Priverix.Tests
 			StringWriter err = new StringWriter();
 			Console.SetError(err);
 			string[][] rows = null;
-			OnForm<FormNotify>(n => {
+			Ui.OnModal(n => n is FormNotify, n => {
 				rows = Ui.Get<ListView>(n, "lvw_notify").Items.Cast<ListViewItem>().Select(i => new[] { i.Text, i.SubItems[1].Text }).ToArray();
 				Ui.Get<Button>(n, "btn_mark").PerformClick();
 			});
@@ -408,7 +406,7 @@ namespace Priverix.Tests
 			Assert.Equal(new[] { new[] { "オリジナルファイルが見つかりません.", imgs[1] } }, rows);
 			Assert.Contains("MB_ICONEXCLAMATION", err.ToString());
 			Assert.Equal(new short[] { 0, 1, 0 }, Ui.Data(f).Items.Select(i => i.SlideMark[2]));
-			Assert.Equal(1, Panel(Ui.Board(f), 1).Marked);
+			Assert.Equal(1, Ui.Panel(f, 1).Marked);
 			Assert.Empty(Ui.Get<List<ResultNotify>>(f, "m_list_notify"));
 
 			// Nothing missing: the asterisk beep and no list.
@@ -436,14 +434,14 @@ namespace Priverix.Tests
 			Ui.Call(f, "_OpenCMN", Path.Combine(home, "big.cmn"));
 			CiData data = Ui.Data(f);
 			int listed = 0;
-			OnForm<FormNotify>(n => {
+			Ui.OnModal(n => n is FormNotify, n => {
 				listed = Ui.Get<ListView>(n, "lvw_notify").Items.Count;
 				Ui.Get<Button>(n, "btn_mark").PerformClick();
 			});
 			Ui.Get<ToolStripItem>(f, "mnu_orgfile_exist").PerformClick();
 			Assert.Equal(4, Ui.Get<FormWorker>(f, "m_formworker").WorkID);
 			Assert.False(Ui.Get<MenuStrip>(f, "menuStrip1").Enabled);
-			WaitWorker(f);
+			Ui.WaitWorker(f);
 			Ui.Pump();
 			Assert.Equal(2, listed);
 			Assert.Equal(new[] { 3, 1000 }, Enumerable.Range(0, 1001).Where(i => data.Items[i].SlideMark[0] == 1));
@@ -479,7 +477,7 @@ namespace Priverix.Tests
 			err.GetStringBuilder().Clear();
 			Ui.Get<ToolStripItem>(f, "mnu_rebuild_thumb").PerformClick();
 			Assert.Equal(3, Ui.Get<FormWorker>(f, "m_formworker").WorkID);
-			WaitWorker(f);
+			Ui.WaitWorker(f);
 			Assert.All(Ui.Data(f).Items, i => Assert.Equal(100, i.OriginalWidth));
 			Assert.True(Ui.Data(f).Touched);
 			Assert.Equal("MB_ICONINFORMATION", err.ToString().Trim());
@@ -501,17 +499,12 @@ namespace Priverix.Tests
 			FormWorker worker = Ui.Get<FormWorker>(f, "m_formworker");
 			Assert.Equal("中断", Ui.Get<Button>(worker, "btn_abort").Text);
 			Ui.Get<Button>(worker, "btn_abort").PerformClick();
-			WaitWorker(f);
+			Ui.WaitWorker(f);
 			Assert.True(worker.IsDisposed);
 			Assert.NotEqual(300, Ui.Data(f).Items[19].OriginalWidth);
 			Assert.True(Ui.Get<MenuStrip>(f, "menuStrip1").Enabled);
 			Ui.Data(f).Touched = false;
 			f.Close();
-		}
-
-		static CPanel Panel(CPanelBoard board, int slot)
-		{
-			return Ui.Get<List<CPanel>>(board, "m_panel_list")[slot];
 		}
 
 		/// <summary>Opens the 項目のマーク menu as the user does and reads its marked-item commands.</summary>
@@ -526,49 +519,6 @@ namespace Priverix.Tests
 			Assert.Equal(copy, move);
 			Assert.Equal(copy, del);
 			return copy;
-		}
-
-		/// <summary>
-		/// Answers the folder dialog that opens next: Mono's FolderBrowserDialog shows a
-		/// CommonDialog.DialogForm whose "owner" is the dialog; the path goes to its SelectedPath
-		/// (as a click on the folder's node does) and its OK button is pressed.
-		/// </summary>
-		static void PickFolder(string path)
-		{
-			Ui.OnModal(m => {
-				FolderBrowserDialog dlg = (FolderBrowserDialog)m.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(m);
-				dlg.SelectedPath = path;
-				m.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
-			});
-		}
-
-		/// <summary>Acts on the next visible window of type T (FormNotify opens after a worker ends).</summary>
-		static void OnForm<T>(Action<T> act) where T : Form
-		{
-			System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
-			t.Interval = 50;
-			t.Tick += delegate {
-				T form = Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
-				if (form == null) {
-					return;
-				}
-				t.Stop();
-				t.Dispose();
-				act(form);
-			};
-			t.Start();
-		}
-
-		/// <summary>Pumps until the worker window is gone (its RunWorkerCompleted has run).</summary>
-		static void WaitWorker(Form1 f)
-		{
-			DateTime limit = DateTime.Now.AddSeconds(30);
-			while (Ui.Get<FormWorker>(f, "m_formworker") != null) {
-				Assert.True(DateTime.Now < limit, "worker did not finish");
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
-			Ui.Pump();
 		}
 	}
 }

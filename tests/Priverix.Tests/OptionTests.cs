@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using Factory7.Win32;
 using Xunit;
@@ -246,15 +245,13 @@ namespace Priverix.Tests
 		{
 			string home = Ui.NewHome();
 			string cmn = Make.Catalogue(Path.Combine(home, "other.cmn"), Make.Images(home, 2));
-			ProcessStartInfo psi = new ProcessStartInfo("mono", string.Format("\"{0}\" \"{1}\"", new Uri(typeof(Form1).Assembly.CodeBase).LocalPath, cmn));
-			psi.UseShellExecute = false;
-			Process other = Process.Start(psi);
+			Process other = Ui.StartProgram(cmn);
 			Form1 f = Ui.Main();
 			// The other window watches once it has opened its catalogue (it enters the recent list).
-			_PumpUntil(() => other.HasExited || CsWin32.CsGetProfile("History", "0", "", Ui.Profile(f)) == cmn, 30000);
+			Ui.PumpUntil(() => other.HasExited || CsWin32.CsGetProfile("History", "0", "", Ui.Profile(f)) == cmn, 30000);
 			Assert.False(other.HasExited);
 			Ui.Click(f, "mnu_allexit");
-			bool done = _PumpUntil(() => other.HasExited && (f.IsDisposed || !f.Visible), 20000);
+			bool done = Ui.PumpUntil(() => other.HasExited && (f.IsDisposed || !f.Visible), 20000);
 			if (!other.HasExited) {
 				other.Kill();
 			}
@@ -273,19 +270,19 @@ namespace Priverix.Tests
 			Form1 f = Ui.Main();
 			Assert.Equal(Path.GetDirectoryName(request), Ui.Get<string>(f, "m_path_appdata"));
 			Ui.Data(f).AddCiItem(new CiItem(Make.Image(home, "a.png", 20, 20)));
-			_PumpUntil(() => false, 1000);
+			Ui.PumpUntil(() => false, 1000);
 			Assert.True(f.Visible);
 
 			int asked = 0;
 			Ui.OnModal(d => { asked++; d.DialogResult = DialogResult.Cancel; });
 			Ui.Click(f, "mnu_allexit");
-			_PumpUntil(() => false, 1500);
+			Ui.PumpUntil(() => false, 1500);
 			Assert.Equal(1, asked);
 			Assert.True(f.Visible);
 
 			Ui.OnModal(d => { asked++; d.DialogResult = DialogResult.Yes; });
 			Ui.Click(f, "mnu_allexit");
-			Assert.True(_PumpUntil(() => f.IsDisposed || !f.Visible, 5000));
+			Assert.True(Ui.PumpUntil(() => f.IsDisposed || !f.Visible, 5000));
 			Assert.Equal(2, asked);
 		}
 
@@ -341,19 +338,6 @@ namespace Priverix.Tests
 			});
 			Ui.Click(f, "mnu_option");
 			return size;
-		}
-
-		private static bool _PumpUntil(Func<bool> done, int msec)
-		{
-			Stopwatch sw = Stopwatch.StartNew();
-			while (!done()) {
-				if (sw.ElapsedMilliseconds > msec) {
-					return false;
-				}
-				Application.DoEvents();
-				Thread.Sleep(20);
-			}
-			return true;
 		}
 	}
 }

@@ -1,12 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Threading;
 using System.Windows.Forms;
 using Factory7;
 using Factory7.Win32;
@@ -26,7 +24,7 @@ namespace Priverix.Tests
 			string big = Make.Image(home, "big.png", 3000, 1500);
 			Form1 f = Ui.Main();
 			Ui.Call(f, "_OpenCMN", Make.Catalogue(Path.Combine(home, "a.cmn"), big));
-			CPanel panel = Ui.Get<List<CPanel>>(Ui.Board(f), "m_panel_list")[0];
+			CPanel panel = Ui.Panel(f, 0);
 			Ui.Call(panel, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 10, 10, 0));
 			FormView view = Open<FormView>();
 			// Maximized on the main window's screen (Xvfb needs a window manager to show it so).
@@ -58,12 +56,11 @@ namespace Priverix.Tests
 			string inner = Make.Catalogue(Path.Combine(home, "inner.cmn"), Make.Images(home, 1));
 			Form1 f = Ui.Main();
 			Ui.Call(f, "_OpenCMN", Make.Catalogue(Path.Combine(home, "outer.cmn"), inner));
-			// Under the test host the running module is the host, not the program.
-			Ui.Set(f, "m_appModnm", new Uri(typeof(Form1).Assembly.CodeBase).LocalPath);
+			Ui.Set(f, "m_appModnm", Ui.Exe);
 			Ui.Key(f, Keys.Return);
 			// The second window opens its catalogue and puts it at the top of the shared recent list.
 			string profile = Ui.Profile(f);
-			Assert.True(Until(() => CsWin32.CsGetProfile("History", "0", "", profile) == inner, 30000));
+			Assert.True(Ui.PumpUntil(() => CsWin32.CsGetProfile("History", "0", "", profile) == inner, 30000));
 			int[] pids = Pids(inner);
 			Assert.Single(pids);
 			Process.GetProcessById(pids[0]).Kill();
@@ -75,7 +72,7 @@ namespace Priverix.Tests
 		public void AudioItemPlaysInAudioPlayerWhichKeepsPlaceAndVolumeForNextPlayerAndProfile()
 		{
 			string home = Ui.NewHome();
-			string mp3 = Mp3(home, "song.mp3", 40, "作者", "テスト曲");
+			string mp3 = Make.Mp3(home, "song.mp3", 40, "作者", "テスト曲");
 			Form1 f = Ui.Main();
 			Ui.Call(f, "_OpenCMN", Make.Catalogue(Path.Combine(home, "a.cmn"), mp3));
 			Ui.Set(f, "m_audio_location", new Point(40, 50));
@@ -88,7 +85,7 @@ namespace Priverix.Tests
 			Ui.Get<TrackBar>(player, "trackBar1").Value = 70;
 			player.Location = new Point(60, 70);
 			// One second: the player closes itself after the only item and the main window comes back.
-			Assert.True(Until(() => player.IsDisposed, 5000));
+			Assert.True(Ui.PumpUntil(() => player.IsDisposed, 5000));
 			Assert.True(f.Visible);
 			Assert.Equal(new Point(60, 70), Ui.Get<Point>(f, "m_audio_location"));
 
@@ -108,7 +105,7 @@ namespace Priverix.Tests
 		public void VideoItemPlaysInVideoPlayerWhichKeepsPanelSizeAndViewType()
 		{
 			string home = Ui.NewHome();
-			string cmn = Make.Catalogue(Path.Combine(home, "a.cmn"), Avi(home, "clip.avi", 50, 320, 240));
+			string cmn = Make.Catalogue(Path.Combine(home, "a.cmn"), Make.Avi(home, "clip.avi", 50, 320, 240));
 			Form1 f = Ui.Main();
 			Ui.Call(f, "_OpenCMN", cmn);
 			Ui.Set(f, "m_video_panelsize", new Size(400, 300));
@@ -148,7 +145,7 @@ namespace Priverix.Tests
 			string txt = Path.Combine(home, "memo.txt");
 			File.WriteAllText(txt, "memo");
 			Form1 f = Ui.Main();
-			Ui.Call(f, "_OpenCMN", Make.Catalogue(Path.Combine(home, "a.cmn"), Make.Image(home, "a.png", 20, 20), txt, Wav(home, "a.wav", 300)));
+			Ui.Call(f, "_OpenCMN", Make.Catalogue(Path.Combine(home, "a.cmn"), Make.Image(home, "a.png", 20, 20), txt, Make.Wav(home, "a.wav", 300)));
 			int forms = Application.OpenForms.Count;
 
 			Ui.Key(f, Keys.Return | Keys.Shift);
@@ -211,7 +208,7 @@ namespace Priverix.Tests
 			Assert.Equal(new Size(160, 120), show.ClientSize);
 			Assert.Equal(ExecutionState.kContinuous | ExecutionState.kDisplayRequired, ExecState());
 			// Advances by itself and closes after the last image (no loop).
-			Assert.True(Until(() => show.IsDisposed, 10000));
+			Assert.True(Ui.PumpUntil(() => show.IsDisposed, 10000));
 			Assert.True(f.Visible);
 			Assert.Equal(ExecutionState.kContinuous, ExecState());
 			f.Close();
@@ -266,9 +263,9 @@ namespace Priverix.Tests
 		public void SlideshowPlaysAudioAlongsideAndVideosOnlyWhenAlone()
 		{
 			string home = Ui.NewHome();
-			string avi = Avi(home, "clip.avi", 50, 160, 120);
+			string avi = Make.Avi(home, "clip.avi", 50, 160, 120);
 			Form1 f = Ui.Main();
-			Ui.Call(f, "_OpenCMN", Make.Catalogue(Path.Combine(home, "a.cmn"), Make.Image(home, "a.png", 20, 20), Wav(home, "a.wav", 2000), avi));
+			Ui.Call(f, "_OpenCMN", Make.Catalogue(Path.Combine(home, "a.cmn"), Make.Image(home, "a.png", 20, 20), Make.Wav(home, "a.wav", 2000), avi));
 			CiHeader.SlideParamStruct p = Ui.Data(f).Header.SlideParam;
 			p.SlideAuto = 0;
 			p.SlideWinsize = new Size(160, 120);
@@ -303,7 +300,7 @@ namespace Priverix.Tests
 		public void PlaylistsAreWrittenAndHandedToShellWhenInternalPlayersAreOff()
 		{
 			string home = Ui.NewHome();
-			string[] audios = { Wav(home, "曲＆1.wav", 300), Path.Combine(home, "stream.ram"), Path.Combine(home, "list.m3u") };
+			string[] audios = { Make.Wav(home, "曲＆1.wav", 300), Path.Combine(home, "stream.ram"), Path.Combine(home, "list.m3u") };
 			string[] videos = { Path.Combine(home, "a&b<c>.avi"), Path.Combine(home, "m.mov"), Path.Combine(home, "r.rm"), Path.Combine(home, "p.wpl"), Path.Combine(home, "d.mpg") };
 			Form1 f = Ui.Main();
 			string appdata = Ui.Get<string>(f, "m_path_appdata");
@@ -344,7 +341,7 @@ namespace Priverix.Tests
 		{
 			string home = Ui.NewHome();
 			string[] imgs = Make.Images(home, 3);
-			string wav = Wav(home, "a.wav", 300);
+			string wav = Make.Wav(home, "a.wav", 300);
 			string self = Path.Combine(home, "self.cmn");
 			string inner = Path.Combine(home, "inner.cmn");
 			Make.Catalogue(inner, imgs[1], self, inner, wav);
@@ -364,15 +361,15 @@ namespace Priverix.Tests
 		public void AudioPlayerGoesOnAtItemEndAndNextAndPreviousStopAtTheEndsUnlessLooping()
 		{
 			string home = Ui.NewHome();
-			CiItem first = new CiItem(Wav(home, "a.wav", 300));
+			CiItem first = new CiItem(Make.Wav(home, "a.wav", 300));
 			first.Comment = "一曲目";
-			CiItem second = new CiItem(Wav(home, "b.wav", 2000));
+			CiItem second = new CiItem(Make.Wav(home, "b.wav", 2000));
 			CiItem[] items = { first, second };
 
 			FormPlayAudio player = Player(items, 0);
 			Assert.Equal("一曲目", Title(player));
 			// The end of an item plays the next.
-			Assert.True(Until(() => Title(player) == "b.wav", 5000));
+			Assert.True(Ui.PumpUntil(() => Title(player) == "b.wav", 5000));
 			Click(player, "btn_next");
 			Assert.True(player.IsDisposed);
 			player = Player(items, 0);
@@ -503,16 +500,6 @@ namespace Priverix.Tests
 			}
 		}
 
-		static bool Until(Func<bool> done, int msec)
-		{
-			Stopwatch sw = Stopwatch.StartNew();
-			while (!done() && sw.ElapsedMilliseconds < msec) {
-				Application.DoEvents();
-				Thread.Sleep(10);
-			}
-			return done();
-		}
-
 		static T Open<T>() where T : Form
 		{
 			return Application.OpenForms.OfType<T>().LastOrDefault(x => x.Visible);
@@ -627,74 +614,6 @@ namespace Priverix.Tests
 				bmp.Save(path, ImageFormat.Png);
 			}
 			return path;
-		}
-
-		/// <summary>PCM 8 kHz, 8 bit, mono: 8 bytes a millisecond.</summary>
-		static string Wav(string dir, string name, int msec)
-		{
-			string path = Path.Combine(dir, name);
-			int n = 8 * msec;
-			File.WriteAllBytes(path, Bytes(w => {
-				Chunk(w, "RIFF", Bytes(x => {
-					x.Write(Encoding.ASCII.GetBytes("WAVE"));
-					Chunk(x, "fmt ", Bytes(y => { y.Write((short)1); y.Write((short)1); y.Write(8000); y.Write(8000); y.Write((short)1); y.Write((short)8); }));
-					Chunk(x, "data", Enumerable.Repeat((byte)0x80, n).ToArray());
-				}));
-			}));
-			return path;
-		}
-
-		/// <summary>MPEG-1 layer III frames at 128 kbps, 44.1 kHz (26 ms each), silent, with an ID3v1 tag.</summary>
-		static string Mp3(string dir, string name, int frames, string artist, string song)
-		{
-			string path = Path.Combine(dir, name);
-			byte[] tag = new byte[128];
-			Encoding.ASCII.GetBytes("TAG").CopyTo(tag, 0);
-			Encoding.GetEncoding(932).GetBytes(song).CopyTo(tag, 3);
-			Encoding.GetEncoding(932).GetBytes(artist).CopyTo(tag, 33);
-			File.WriteAllBytes(path, Bytes(w => {
-				for (int i = 0; i < frames; i++) {
-					w.Write(new byte[] { 0xFF, 0xFB, 0x90, 0x00 });
-					w.Write(new byte[413]);
-				}
-				w.Write(tag);
-			}));
-			return path;
-		}
-
-		/// <summary>An AVI header only: one MJPG stream, 10 frames a second, no frame data.</summary>
-		static string Avi(string dir, string name, int frames, int width, int height)
-		{
-			string path = Path.Combine(dir, name);
-			byte[] avih = Bytes(w => { w.Write(100000); w.Write(new byte[12]); w.Write(frames); w.Write(0); w.Write(1); w.Write(0); w.Write(width); w.Write(height); w.Write(new byte[16]); });
-			byte[] strh = Bytes(w => { w.Write(Encoding.ASCII.GetBytes("vidsMJPG")); w.Write(new byte[12]); w.Write(1); w.Write(10); w.Write(0); w.Write(frames); w.Write(new byte[20]); });
-			byte[] strf = Bytes(w => { w.Write(40); w.Write(width); w.Write(height); w.Write((short)1); w.Write((short)24); w.Write(Encoding.ASCII.GetBytes("MJPG")); w.Write(new byte[20]); });
-			File.WriteAllBytes(path, Bytes(w => Chunk(w, "RIFF", Bytes(x => {
-				x.Write(Encoding.ASCII.GetBytes("AVI "));
-				Chunk(x, "LIST", Bytes(y => {
-					y.Write(Encoding.ASCII.GetBytes("hdrl"));
-					Chunk(y, "avih", avih);
-					Chunk(y, "LIST", Bytes(z => { z.Write(Encoding.ASCII.GetBytes("strl")); Chunk(z, "strh", strh); Chunk(z, "strf", strf); }));
-				}));
-				Chunk(x, "LIST", Encoding.ASCII.GetBytes("movi"));
-			}))));
-			return path;
-		}
-
-		static void Chunk(BinaryWriter w, string id, byte[] data)
-		{
-			w.Write(Encoding.ASCII.GetBytes(id));
-			w.Write(data.Length);
-			w.Write(data);
-		}
-
-		static byte[] Bytes(Action<BinaryWriter> fill)
-		{
-			MemoryStream ms = new MemoryStream();
-			BinaryWriter w = new BinaryWriter(ms);
-			fill(w);
-			w.Flush();
-			return ms.ToArray();
 		}
 	}
 }
