@@ -932,8 +932,8 @@ namespace Priverix
     {
       int index = -1;
       // Searching backward starts just before the last hit. With no hit yet (-1), a hit at 0 or a
-      // hit past the end of a catalogue that has since shrunk, it wraps to the last item. A miss resets the position to -1, so the next search covers the
-      // whole list again.
+      // hit past the end of a catalogue that has since shrunk, it wraps to the last item. A miss
+      // resets the position to -1, so the next search covers the whole list again.
       int start = (m_lastfind_index <= 0 || m_lastfind_index > m_cidata.Items.Count) ? m_cidata.Items.Count - 1 : m_lastfind_index - 1;
       for (int i = start; i >= 0; i--) {
         if (_CiItemFind(m_cidata.Items[i], fcvalue, findstr)) {
@@ -995,7 +995,6 @@ namespace Priverix
       if (!_QueryDiscardChanges("カタログの新規作成")) {
         return;
       }
-      m_cidata.Reset();
       m_cidata = new CiData(m_default_slideparam);
       CpBoard.AttachedCiData = m_cidata;
       m_cmnfile = "";
@@ -1521,22 +1520,13 @@ namespace Priverix
           toolStripStatusLabel_State.ForeColor = SystemColors.ControlText;
           toolStripStatusLabel_State.Text = ci.Comment;
           break;
-        case CpbRequest.RELOAD_THUMB: {
-          int bpp;
-          Bitmap bmp = CiImaging.LoadImageFile(ci.CiType, ci.OriginalFilename, out bpp);
-          if (bmp == null) {
+        case CpbRequest.RELOAD_THUMB:
+          if (!_CiItemReloadThumb(ci)) {
             CsWin32.CsBeep(MbSounds.MB_ICONEXCLAMATION);
             break;
           }
-          ci.OriginalWidth = (short)bmp.Width;
-          ci.OriginalHeight = (short)bmp.Height;
-          ci.OriginalBpp = (short)bpp;
-          ci.UpdateThumbnail(bmp);
-          bmp.Dispose();
-          m_cidata.Touched = true;
           CpBoard.UpdateSelectedPanel();
           break;
-        }
         case CpbRequest.AUTOGEM_THUMB: {
           CiItem first = CiData.LoadFirstCiItemIfImage(ci.OriginalFilename);
           if (first == null) {

@@ -726,22 +726,10 @@ namespace Priverix
             // beeps and nothing changes.
             if (citmp.Length== 1){
 
-                int    bpp;
-                Bitmap imgtmp = CiImaging.LoadImageFile(citmp[0].CiType, citmp[0].OriginalFilename, out bpp);
-                if (imgtmp== null){
+                if (!_CiItemReloadThumb(citmp[0])){
                     CsWin32.CsBeep(MbSounds.MB_ICONEXCLAMATION);
                     return;
                 }
-
-                //サムネイル画像を更新する
-                citmp[0].OriginalWidth= (short)imgtmp.Width;
-                citmp[0].OriginalHeight= (short)imgtmp.Height;
-                citmp[0].OriginalBpp= (short)bpp; 
-                citmp[0].UpdateThumbnail(imgtmp);
-                // The loaded full-size image is disposed once the thumbnail and size fields have
-                // been taken from it.
-                imgtmp.Dispose();
-                m_cidata.Touched = true;
 
                 CpBoard.ShowCurrentPage();            //SelectedPanelの更新では不完全
 
@@ -758,6 +746,27 @@ namespace Priverix
 
                 _StartBackgroundWorker2(citmp);       //2011.05.18
             }
+        }
+
+        //カタログ項目のサムネイルをオリジナルファイルから作り直す
+        private bool _CiItemReloadThumb(CiItem ci)
+        {
+            int    bpp;
+            Bitmap imgtmp = CiImaging.LoadImageFile(ci.CiType, ci.OriginalFilename, out bpp);
+            if (imgtmp== null){
+                return false;
+            }
+
+            //サムネイル画像を更新する
+            ci.OriginalWidth= (short)imgtmp.Width;
+            ci.OriginalHeight= (short)imgtmp.Height;
+            ci.OriginalBpp= (short)bpp; 
+            ci.UpdateThumbnail(imgtmp);
+            // The loaded full-size image is disposed once the thumbnail and size fields have
+            // been taken from it.
+            imgtmp.Dispose();
+            m_cidata.Touched = true;
+            return true;
         }
 
         //再生対象の項目を画像・音楽・映像に振り分ける
