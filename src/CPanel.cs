@@ -264,10 +264,10 @@ namespace Priverix {
                 // The rectangle is centred on the press. With a 4x4 DragSize and a press at
                 // (50,50) it spans 48..51, so moving to x=52 starts the drag.
                 if (!dragsizerect.Contains(e.X, e.Y)) {
+                    m_drag_startpoint = Point.Empty;
                     if (PanelDragStart != null) {
                         PanelDragStart(this);
                     }
-                    m_drag_startpoint = Point.Empty;
                 }
             }
         }

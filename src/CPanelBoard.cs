@@ -344,6 +344,20 @@ namespace Priverix
 			{
 				e.Action = DragAction.Cancel;
 			}
+			else if (e.Action == DragAction.Drop)
+			{
+				// Mono sends the drop through the X server and leaves the drag loop before it comes
+				// back: let it arrive before DoDragDrop returns, while the drag is still this board's.
+				BeginInvoke(new MethodInvoker(_WaitDrop));
+			}
+		}
+		private void _WaitDrop()
+		{
+			for (int i = 0; i < 10; i++)
+			{
+				System.Threading.Thread.Sleep(10);
+				Application.DoEvents();
+			}
 		}
 
 		//=================

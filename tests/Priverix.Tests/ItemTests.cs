@@ -401,6 +401,42 @@ namespace Priverix.Tests
 		}
 
 		[Fact]
+		public void PanelPressedAndMovedDragsUntilTheReleaseAndDropsOnce()
+		{
+			string home = Ui.NewHome();
+			string[] imgs = Make.Images(home, 5);
+			Form1 f = Ui.Main();
+			Ui.Call(f, "_OpenCMN", Make.Catalogue(Path.Combine(home, "drag.cmn"), imgs));
+			int drops = 0;
+			f.DragDrop += delegate { drops++; };
+			CPanel c = Ui.Panel(f, 2);
+			Cursor.Position = Centre(f, 0);
+			// Into Mono's drag loop, as X queues them: the release, then one more move of the same press.
+			bool done = false;
+			System.Threading.Thread mouse = new System.Threading.Thread(() => {
+				System.Threading.Thread.Sleep(800);
+				Post(c, 0x0202, 0, 0x00280028);
+				Post(c, 0x0200, 1, 0x00300030);
+				for (int i = 0; i < 10 && !done; i++) {
+					System.Threading.Thread.Sleep(300);
+					Post(c, 0x0202, 0, 0x00280028);
+				}
+			});
+			mouse.Start();
+			Timer question = Ui.OnModal(d => d.Text == "カタログ項目の削除", d => d.DialogResult = DialogResult.No);
+			Ui.Call(c, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			Ui.Call(c, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 40, 40, 0));
+			done = true;
+			mouse.Join();
+			question.Dispose();
+			Ui.Pump();
+			Assert.Equal(1, drops);
+			Assert.Equal(new[] { 2, 0, 1, 3, 4 }, Order(f, imgs));
+			Ui.Data(f).Touched = false;
+			f.Close();
+		}
+
+		[Fact]
 		public void MovingOneItemLandsOnTheDropIndexOrOnTheNeighbourPages()
 		{
 			string home = Ui.NewHome();
@@ -636,6 +672,15 @@ namespace Priverix.Tests
 			DataObject data = new DataObject();
 			data.SetData(typeof(CiItem[]), ((uint)(ushort)board.SelectedLeftIndex << 16) + (ushort)board.SelectedRightIndex);
 			return data;
+		}
+
+		/// <summary>A mouse message in the window system's queue, as X delivers it to the panel.</summary>
+		static void Post(Control c, int msg, int wparam, int lparam)
+		{
+			Type xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+			Type kind = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
+			xplat.GetMethod("PostMessage", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(IntPtr), kind, typeof(IntPtr), typeof(IntPtr) }, null)
+				.Invoke(null, new object[] { c.Handle, Enum.ToObject(kind, msg), (IntPtr)wparam, (IntPtr)lparam });
 		}
 
 		static Point Centre(Form1 f, int index)
