@@ -1218,6 +1218,7 @@ namespace Priverix
     private void mnu_itemcopy_Click(object sender, EventArgs e)
     {
       CpBoard.ClipboardSet(m_cidata.GetCiItems(CpBoard.SelectedLeftIndex, CpBoard.SelectedRightIndex), "Factory7.CiItem");
+      mnu_itempaste.Enabled = true;
     }
 
     // 項目の貼り付け

@@ -319,6 +319,7 @@ namespace Priverix.Tests
 
 			// Nothing on the clipboard, or only text: paste stays off; an empty catalogue has no item commands.
 			Clipboard.Clear();
+			Ui.Call(f, "toolStripMenuItem2_DropDownOpening", edit, EventArgs.Empty);
 			Ui.Call(g, "toolStripMenuItem2_DropDownOpening", edit, EventArgs.Empty);
 			Assert.False(paste.Enabled);
 			Clipboard.SetText("テキスト");
@@ -331,6 +332,11 @@ namespace Priverix.Tests
 			Ui.Press(f, 1, MouseButtons.Left);
 			Ui.Press(f, 3, MouseButtons.Right);
 			Ui.Key(f, Keys.Control | Keys.C);
+			// The copying window pastes by key at once, its menu last opened on an empty clipboard: the items are there, so a beep.
+			StringWriter err = new StringWriter();
+			Console.SetError(err);
+			Ui.Key(f, Keys.Control | Keys.V);
+			Assert.Contains("MB_ICONEXCLAMATION", err.ToString());
 			Ui.Call(g, "toolStripMenuItem2_DropDownOpening", edit, EventArgs.Empty);
 			Assert.True(paste.Enabled);
 			Ui.Key(g, Keys.Control | Keys.V);
@@ -340,7 +346,7 @@ namespace Priverix.Tests
 			Assert.True(Ui.Get<ToolStripMenuItem>(g, "mnu_itemcopy").Enabled);
 
 			// Pasting the same items again adds nothing and beeps; a new one among them is added.
-			StringWriter err = new StringWriter();
+			err = new StringWriter();
 			Console.SetError(err);
 			Ui.Click(g, "mnu_itempaste");
 			Assert.Equal(3, Ui.Data(g).Items.Count);
