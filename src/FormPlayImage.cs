@@ -407,18 +407,8 @@ namespace Priverix
         //=======================================================================
         private Rectangle _CalcImageRect(Size imsize, Size clisize)
         {
-            Size newsize;
+            Size newsize = imsize;
             if (m_param.SlideZoom == 1)
-            {
-                // アスペクト比を保って全体に合わせる
-                double ratio_x = (double)clisize.Width / imsize.Width;
-                double ratio_y = (double)clisize.Height / imsize.Height;
-                if (ratio_x < ratio_y)
-                    newsize = new Size(clisize.Width, Math.Max(1, (int)(imsize.Height * ratio_x)));
-                else
-                    newsize = new Size(Math.Max(1, (int)(imsize.Width * ratio_y)), clisize.Height);
-            }
-            else
             {
                 CiImaging.CalcShrinkageSize(imsize, clisize, out newsize);
             }

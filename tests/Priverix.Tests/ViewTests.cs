@@ -428,22 +428,24 @@ namespace Priverix.Tests
 		{
 			string home = Ui.NewHome();
 			CiItem small = new CiItem(Solid(home, "small.png", 40, 20, Color.Red));
-			CiItem large = new CiItem(Solid(home, "large.png", 400, 400, Color.Blue));
+			CiItem large = new CiItem(Solid(home, "large.png", 400, 200, Color.Blue));
 			CiItem grey = new CiItem(Solid(home, "grey.png", 100, 100, Color.FromArgb(128, 128, 128)));
 
-			// Fit: enlarged to the width, centred.
+			// Shrink: a smaller image keeps its size, centred; a larger one shrinks into the window.
 			Bitmap shot = Slide(new[] { small }, 1, 1, 1, 1.0);
-			Assert.Equal(Color.Black.ToArgb(), shot.GetPixel(50, 20).ToArgb());
-			Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(3, 50).ToArgb());
-			// Original size, centred, then at the top left.
+			Assert.Equal(Color.Black.ToArgb(), shot.GetPixel(25, 50).ToArgb());
+			Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(35, 50).ToArgb());
+			shot = Slide(new[] { large }, 1, 1, 1, 1.0);
+			Assert.Equal(Color.Black.ToArgb(), shot.GetPixel(50, 10).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), shot.GetPixel(50, 50).ToArgb());
+			// Original size, centred, then at the top left; a larger one overflows the window.
 			shot = Slide(new[] { small }, 0, 1, 1, 1.0);
 			Assert.Equal(Color.Black.ToArgb(), shot.GetPixel(25, 50).ToArgb());
 			Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(35, 50).ToArgb());
 			shot = Slide(new[] { small }, 0, 0, 1, 1.0);
 			Assert.Equal(Color.Red.ToArgb(), shot.GetPixel(2, 2).ToArgb());
 			Assert.Equal(Color.Black.ToArgb(), shot.GetPixel(50, 50).ToArgb());
-			// Original size shrinks what is larger than the window.
-			Assert.Equal(Color.Blue.ToArgb(), Slide(new[] { large }, 0, 1, 1, 1.0).GetPixel(2, 2).ToArgb());
+			Assert.Equal(Color.Blue.ToArgb(), Slide(new[] { large }, 0, 1, 1, 1.0).GetPixel(50, 10).ToArgb());
 
 			// Without clearing, the last image stays around a smaller one.
 			Assert.Equal(Color.Blue.ToArgb(), Slide(new[] { large, small }, 0, 1, 0, 1.0).GetPixel(2, 2).ToArgb());
