@@ -1,8 +1,13 @@
 // Stand-in for Managed DirectX's AudioVideoPlayback (Microsoft.DirectX.AudioVideoPlayback), which is
 // Windows only. Playback is a device: this renders and sounds nothing, but keeps a real clock. The
-// length comes from the file through TagLibSharp; a file it cannot read throws from the constructor.
+// length comes from the file through TagLibSharp, and a MIDI file's through NAudio.Midi; a file it
+// cannot read throws from the constructor.
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using NAudio.Midi;
 
 namespace Microsoft.DirectX.AudioVideoPlayback
 {
@@ -16,9 +21,16 @@ namespace Microsoft.DirectX.AudioVideoPlayback
 
         public Audio(string fileName, bool autoRun)
         {
-            using (TagLib.File tf = TagLib.File.Create(fileName))
+            if (Path.GetExtension(fileName).ToLower() == ".mid")
             {
-                _Init(tf.Properties.Duration.TotalSeconds);
+                _Init(_MidiSeconds(new MidiFile(fileName, false)));
+            }
+            else
+            {
+                using (TagLib.File tf = TagLib.File.Create(fileName))
+                {
+                    _Init(tf.Properties.Duration.TotalSeconds);
+                }
             }
             if (autoRun) { Play(); }
         }
@@ -111,6 +123,32 @@ namespace Microsoft.DirectX.AudioVideoPlayback
             m_playing = false;
             m_paused = false;
             m_volume = 0;
+        }
+
+        // The ticks up to the last event, each span at the tempo then in force (120 BPM until the first tempo event).
+        private static double _MidiSeconds(MidiFile mf)
+        {
+            long last = 0;
+            List<TempoEvent> tempos = new List<TempoEvent>();
+            for (int t = 0; t < mf.Tracks; t++)
+            {
+                foreach (MidiEvent me in mf.Events[t])
+                {
+                    last = Math.Max(last, me.AbsoluteTime);
+                    if (me is TempoEvent) { tempos.Add((TempoEvent)me); }
+                }
+            }
+            double usec = 0;
+            long tick = 0;
+            int tempo = 500000;
+            foreach (TempoEvent te in tempos.OrderBy(x => x.AbsoluteTime))
+            {
+                usec += (double)(te.AbsoluteTime - tick) * tempo / mf.DeltaTicksPerQuarterNote;
+                tick = te.AbsoluteTime;
+                tempo = te.MicrosecondsPerQuarterNote;
+            }
+            usec += (double)(last - tick) * tempo / mf.DeltaTicksPerQuarterNote;
+            return usec / 1000000;
         }
 
         private void _Update()

@@ -85,13 +85,13 @@ namespace Priverix.Tests
 			return path;
 		}
 
-		/// <summary>A standard MIDI file of one note whose track is named in code page 932.</summary>
+		/// <summary>A standard MIDI file of one note whose track is named in code page 932: 96 ticks a quarter, 48 ticks at 120 BPM, then 48 at 60 BPM (0.75 s).</summary>
 		public static string Midi(string dir, string name, string track)
 		{
 			byte[] title = Encoding.GetEncoding(932).GetBytes(track);
 			List<byte> trk = new List<byte> { 0x00, 0xFF, 0x03, (byte)title.Length };
 			trk.AddRange(title);
-			trk.AddRange(new byte[] { 0x00, 0x90, 0x3C, 0x40, 0x60, 0x80, 0x3C, 0x40, 0x00, 0xFF, 0x2F, 0x00 });
+			trk.AddRange(new byte[] { 0x00, 0x90, 0x3C, 0x40, 0x30, 0xFF, 0x51, 0x03, 0x0F, 0x42, 0x40, 0x30, 0x80, 0x3C, 0x40, 0x00, 0xFF, 0x2F, 0x00 });
 			List<byte> smf = new List<byte>();
 			smf.AddRange(Encoding.ASCII.GetBytes("MThd"));
 			smf.AddRange(new byte[] { 0, 0, 0, 6, 0, 0, 0, 1, 0, 96 });

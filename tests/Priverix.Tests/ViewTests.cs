@@ -361,13 +361,14 @@ namespace Priverix.Tests
 		public void AudioPlayerGoesOnAtItemEndAndNextAndPreviousStopAtTheEndsUnlessLooping()
 		{
 			string home = Ui.NewHome();
-			CiItem first = new CiItem(Make.Wav(home, "a.wav", 300));
+			CiItem first = new CiItem(Make.Midi(home, "a.mid", "曲"));
 			first.Comment = "一曲目";
 			CiItem second = new CiItem(Make.Wav(home, "b.wav", 2000));
 			CiItem[] items = { first, second };
 
 			FormPlayAudio player = Player(items, 0);
 			Assert.Equal("一曲目", Title(player));
+			Assert.Equal(0.75, Ui.Get<double>(player, "m_playing_totalsec"), 3);
 			// The end of an item plays the next.
 			Assert.True(Ui.PumpUntil(() => Title(player) == "b.wav", 5000));
 			Click(player, "btn_next");
