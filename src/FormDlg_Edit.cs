@@ -19,9 +19,6 @@ namespace Priverix {
             get { return txt_filename.Text; }
             set { txt_filename.Text = value; }
         }
-        /// <summary>
-        /// The text box keeps the comment within CiItem.MAX_COMMENTLEN bytes of code page 932.
-        /// </summary>
         public string Comment {
             get { return txt_comment.Text; }
             set { txt_comment.Text = value; }
@@ -79,15 +76,6 @@ namespace Priverix {
                 txt_filename.Text = ofd.FileName;
             }
             ofd.Dispose();
-        }
-
-        private void txt_comment_TextChanged(object sender, EventArgs e) {
-            // コメントの長さを制限する
-            string s = CiItem.CutComment(txt_comment.Text);
-            if (s == txt_comment.Text) return;
-            int sel = txt_comment.SelectionStart;
-            txt_comment.Text = s;
-            txt_comment.SelectionStart = Math.Min(sel, txt_comment.Text.Length);
         }
 
         private void btn_ok_Click(object sender, EventArgs e) {
@@ -261,7 +249,6 @@ namespace Priverix {
             this.txt_comment.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             this.txt_comment.Size = new System.Drawing.Size(504, 64);
             this.txt_comment.TabIndex = 7;
-            this.txt_comment.TextChanged += new System.EventHandler(this.txt_comment_TextChanged);
             // 
             // lbl_sep2
             // 

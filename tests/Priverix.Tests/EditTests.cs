@@ -85,24 +85,6 @@ namespace Priverix.Tests
 		}
 
 		[Fact]
-		public void CommentIsKeptWithin246BytesOfCodePage932WithoutSplittingACharacter()
-		{
-			string home = Ui.NewHome();
-			Form1 f = Open(home, Make.Images(home, 1));
-			string typed = null;
-			Edit(d => {
-				Ui.Get<TextBox>(d, "txt_comment").Text = "a" + new string('あ', 200);
-				typed = Ui.Get<TextBox>(d, "txt_comment").Text;
-				Ui.Get<Button>(d, "btn_ok").PerformClick();
-			});
-			Ui.Click(f, "mnu_itemedit");
-			// 1 + 2 * 122 = 245 bytes; one more あ would make 247.
-			Assert.Equal("a" + new string('あ', 122), typed);
-			Assert.Equal(typed, Ui.Data(f).Items[0].Comment);
-			Close(f);
-		}
-
-		[Fact]
 		public void EditedTypeReachesThePanelSoItsMenuOffersTheCatalogueThumbnail()
 		{
 			string home = Ui.NewHome();
