@@ -22,7 +22,7 @@ namespace Priverix {
         }
         /// <summary>
         /// IndexTo + 1 set by the caller is the upper limit of both numbers on Load.
-        /// On OK they are read back, swapped if needed so that IndexFrom &lt;= IndexTo.
+        /// On OK they are read back as the user set them.
         /// </summary>
         public int IndexFrom {
             get { return m_index_from; }
@@ -64,7 +64,7 @@ namespace Priverix {
             nud_from.Maximum = m_index_to + 1;
             nud_to.Minimum = 1;
             nud_to.Maximum = m_index_to + 1;
-            nud_from.Value = Math.Max(1, Math.Min(m_index_from + 1, m_index_to + 1));
+            nud_from.Value = m_index_from + 1;
             nud_to.Value = m_index_to + 1;
         }
 
@@ -75,10 +75,8 @@ namespace Priverix {
                 txt_before.Focus();
                 return;
             }
-            int i0 = (int)nud_from.Value - 1;
-            int i1 = (int)nud_to.Value - 1;
-            m_index_from = Math.Min(i0, i1);
-            m_index_to = Math.Max(i0, i1);
+            m_index_from = (int)nud_from.Value - 1;
+            m_index_to = (int)nud_to.Value - 1;
             this.DialogResult = DialogResult.OK;
         }
 

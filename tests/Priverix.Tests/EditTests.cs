@@ -192,8 +192,8 @@ namespace Priverix.Tests
 				to = Ui.Get<NumericUpDown>(d, "nud_to").Value;
 				d.PathBefore = a;
 				d.PathAfter = c;
-				Ui.Get<NumericUpDown>(d, "nud_from").Value = 3;
-				Ui.Get<NumericUpDown>(d, "nud_to").Value = 1;
+				Ui.Get<NumericUpDown>(d, "nud_from").Value = 1;
+				Ui.Get<NumericUpDown>(d, "nud_to").Value = 3;
 				Ui.Get<Button>(d, "btn_ok").PerformClick();
 			});
 			Ui.Click(f, "mnu_itemedit");
