@@ -1499,8 +1499,6 @@ namespace Priverix
     private void CpBoard_PageChanged(object sender, int curpage, int maxpage, int markplane)
     {
       this.Text = string.Format("{0} [ {1} ]  {2}/{3}ページ  マーク{4}", m_appTitle, m_cmntitle, curpage, maxpage, markplane + 1);
-      toolStripButton_PrevPage.Enabled = curpage > 1;
-      toolStripButton_NextPage.Enabled = curpage < maxpage;
       mnu_markplane_1.Checked = markplane == 0;
       mnu_markplane_2.Checked = markplane == 1;
       mnu_markplane_3.Checked = markplane == 2;

@@ -209,15 +209,12 @@ namespace Priverix.Tests
 			Ui.Call(f, "_OpenCMN", Make.Catalogue(Path.Combine(home, "many.cmn"), imgs));
 			CPanelBoard board = Ui.Board(f);
 			Assert.Contains("1/3ページ", f.Text);
-			Assert.False(Ui.Get<ToolStripButton>(f, "toolStripButton_PrevPage").Enabled);
 
 			Ui.Key(f, Keys.PageDown);
 			Assert.Equal(2, board.CurrentPage);
 			Assert.Contains("2/3ページ", f.Text);
-			Assert.True(Ui.Get<ToolStripButton>(f, "toolStripButton_PrevPage").Enabled);
 			Ui.Key(f, Keys.PageDown | Keys.Control);
 			Assert.Equal(3, board.CurrentPage);
-			Assert.False(Ui.Get<ToolStripButton>(f, "toolStripButton_NextPage").Enabled);
 			Ui.Key(f, Keys.PageUp | Keys.Control);
 			Assert.Equal(1, board.CurrentPage);
 			Ui.Click(f, "mnu_lastpage");
@@ -226,6 +223,10 @@ namespace Priverix.Tests
 			Assert.Equal(2, board.CurrentPage);
 			Ui.Click(f, "mnu_toppage");
 			Ui.Click(f, "mnu_nextpage");
+			Assert.Equal(2, board.CurrentPage);
+			Ui.Get<ToolStripButton>(f, "toolStripButton_NextPage").PerformClick();
+			Assert.Equal(3, board.CurrentPage);
+			Ui.Get<ToolStripButton>(f, "toolStripButton_PrevPage").PerformClick();
 			Assert.Equal(2, board.CurrentPage);
 			Ui.Call(board, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, 120));
 			Assert.Equal(1, board.CurrentPage);
