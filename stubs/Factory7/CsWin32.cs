@@ -92,21 +92,12 @@ namespace Factory7.Win32
 			Keys mod;
 			switch (key) {
 			case Keys.ShiftKey:
-			case Keys.LShiftKey:
-			case Keys.RShiftKey:
-			case Keys.Shift:
 				mod = Keys.Shift;
 				break;
 			case Keys.ControlKey:
-			case Keys.LControlKey:
-			case Keys.RControlKey:
-			case Keys.Control:
 				mod = Keys.Control;
 				break;
 			case Keys.Menu:
-			case Keys.LMenu:
-			case Keys.RMenu:
-			case Keys.Alt:
 				mod = Keys.Alt;
 				break;
 			default:
