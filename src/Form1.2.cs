@@ -1081,12 +1081,22 @@ namespace Priverix
 
     private void _WatchAllExit()
     {
-      FileSystemWatcher fsw = new FileSystemWatcher(m_path_appdata, "Priverix.exit");
-      fsw.SynchronizingObject = this;
-      fsw.Changed += delegate { this.Close(); };
-      fsw.Created += delegate { this.Close(); };
-      fsw.EnableRaisingEvents = true;
-      this.FormClosed += delegate { fsw.Dispose(); };
+      m_allexit_watcher = new FileSystemWatcher(m_path_appdata, "Priverix.exit");
+      m_allexit_watcher.SynchronizingObject = this;
+      m_allexit_watcher.Changed += new FileSystemEventHandler(_AllExit_Changed);
+      m_allexit_watcher.Created += new FileSystemEventHandler(_AllExit_Changed);
+      m_allexit_watcher.EnableRaisingEvents = true;
+      this.FormClosed += new FormClosedEventHandler(_AllExit_FormClosed);
+    }
+
+    private void _AllExit_Changed(object sender, FileSystemEventArgs e)
+    {
+      this.Close();
+    }
+
+    private void _AllExit_FormClosed(object sender, FormClosedEventArgs e)
+    {
+      m_allexit_watcher.Dispose();
     }
 
     // 印刷
@@ -1133,9 +1143,14 @@ namespace Priverix
       if (m_printersettings != null) {
         doc.PrinterSettings = m_printersettings;
       }
-      doc.BeginPrint += delegate { _ResetPrintIndex(); };
+      doc.BeginPrint += new PrintEventHandler(_BeginPrint);
       doc.PrintPage += new PrintPageEventHandler(_PrintPage);
       return doc;
+    }
+
+    private void _BeginPrint(object sender, PrintEventArgs e)
+    {
+      _ResetPrintIndex();
     }
 
     /// <summary>

@@ -35,6 +35,7 @@ namespace Priverix
         string		m_cmnfile_candidate = "";	// をメニューバーの履歴登録候補として保持する
         string		m_profile = "";
         string      m_path_appdata;
+        FileSystemWatcher m_allexit_watcher;
         string		m_path_opencmn;
         string		m_path_savecmn;
         string		m_path_addfile;

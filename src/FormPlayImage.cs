@@ -6,7 +6,7 @@ using System.Windows.Forms;
 
 namespace Priverix
 {
-    public partial class FormPlayImage : Form
+    public class FormPlayImage : Form
     {
         private const int EFFECT_STEPS = 8;
         private const int EFFECT_INTERVAL = 40;
