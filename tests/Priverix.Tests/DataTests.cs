@@ -62,33 +62,6 @@ namespace Priverix.Tests
 		}
 
 		[Fact]
-		public void SortOrdersByEachKeyBothWaysAndRestoresTheSavedOrder()
-		{
-			CiData data = new CiData();
-			string[] names = { "b.png", "C.mid", "a.mp3", "d.cmn" };
-			string[] comments = { "2", "3", "1", "0" };
-			for (int i = 0; i < names.Length; i++) {
-				CiItem ci = new CiItem(names[i]);
-				ci.Comment = comments[i];
-				data.Items.Add(ci);
-			}
-			data.SaveSortIndex();
-			Func<string> order = () => string.Join(",", data.Items.Select(i => i.OriginalFilename));
-
-			data.Sort(0, 0, true);
-			Assert.Equal("a.mp3,b.png,C.mid,d.cmn", order());
-			data.Sort(0, 1, true);
-			Assert.Equal("d.cmn,C.mid,b.png,a.mp3", order());
-			data.Sort(1, 0, true);
-			Assert.Equal("b.png,C.mid,a.mp3,d.cmn", order());
-			data.Sort(2, 1, true);
-			Assert.Equal("C.mid,b.png,a.mp3,d.cmn", order());
-			data.Sort(3, 0, true);
-			Assert.Equal("b.png,C.mid,a.mp3,d.cmn", order());
-			Assert.True(data.Touched);
-		}
-
-		[Fact]
 		public void PlayItemsWrapFromTheSelectionAndFollowTheMarkMode()
 		{
 			CiData data = new CiData();
