@@ -220,8 +220,17 @@ namespace Factory7.Win32
 			foreach (string line in lines) {
 				sb.Append(line).Append("\r\n");
 			}
+			// 別のウィンドウが同時に読み書きしても、古いか新しいプロファイルを丸ごと見るように、
+			// プロセスごとの一時ファイルに書いてから一度に置き換える
+			string temp = file + "." + System.Diagnostics.Process.GetCurrentProcess().Id;
 			try {
-				File.WriteAllText(file, sb.ToString(), m_encoding);
+				File.WriteAllText(temp, sb.ToString(), m_encoding);
+				if (File.Exists(file)) {
+					File.Replace(temp, file, null);
+				}
+				else {
+					File.Move(temp, file);
+				}
 			} catch (IOException) {
 			} catch (UnauthorizedAccessException) {
 			}
