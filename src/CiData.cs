@@ -117,8 +117,8 @@ namespace Priverix {
 			filter.Append("全てのファイル|");
 			filter.Append("*.cmn;");
 			filter.Append("*.jpg;*.jpeg;*.bmp;*.tga;*.pcd;*.mag;*.q0;*.raw;*.gif;*.png;*.wmf;");
-			filter.Append("*.mid;*.wav;*.aif;*.abs;*.mp3;*.wma;");
-			filter.Append("*.avi;*.mpg;*.mpeg;*.mov;*.wmv;*.rm;*.ram;*.divx;");
+			filter.Append("*.mid;*.wav;*.aif;*.aiff;*.abs;*.mp3;*.wma;");
+			filter.Append("*.avi;*.mpg;*.mpeg;*.mov;*.wmv;*.rm;*.ram;*.divx;*.mp4;");
 			filter.Append("*.m3u;*.wpl");
 			filter.Append("|");
 			filter.Append("CMNファイル(*.cmn)|*.cmn|");
@@ -273,7 +273,7 @@ namespace Priverix {
 			}
 			this.Items.Clear();
 			byte[] buff;
-			FileStream fs;
+			FileStream fs = null;
 			BinaryReader br;
 			try{
 				fs = new FileStream(cmnfile, FileMode.Open, FileAccess.Read);
@@ -282,6 +282,12 @@ namespace Priverix {
 				br.Close();
 				fs.Close();
 			}catch{
+				if(fs != null){
+					fs.Close();
+				}
+				return -2;
+			}
+			if(buff.Length < LEN_CIHEAD || (buff.Length - LEN_CIHEAD) % LEN_CIITEM != 0){
 				return -2;
 			}
 			byte[] cihead = new byte[LEN_CIHEAD];
@@ -313,7 +319,7 @@ namespace Priverix {
 			}
 			this.Items.Clear();
 			byte[] buff;
-			FileStream fs;
+			FileStream fs = null;
 			BinaryReader br;
 			try{
 				fs = new FileStream(cmnfile, FileMode.Open, FileAccess.Read);
@@ -322,6 +328,12 @@ namespace Priverix {
 				br.Close();
 				fs.Close();
 			}catch{
+				if(fs != null){
+					fs.Close();
+				}
+				return -2;
+			}
+			if(buff.Length < LEN_CIHEAD || (buff.Length - LEN_CIHEAD) % LEN_CIITEM != 0){
 				return -2;
 			}
 			byte[] cihead = new byte[LEN_CIHEAD];
@@ -354,7 +366,7 @@ namespace Priverix {
 			foreach(CiItem item in this.Items){
 				buff.AddRange(item.GetByteData());
 			}
-			FileStream fs;
+			FileStream fs = null;
 			BinaryWriter bw;
 			try{
 				fs = new FileStream(cmnfile, FileMode.Create, FileAccess.Write);
@@ -364,6 +376,9 @@ namespace Priverix {
 				fs.Close();
 			}catch(Exception ex){
 				m_errmsg = ex.Message;
+				if(fs != null){
+					fs.Close();
+				}
 				return -2;
 			}
 			m_touched = false;
@@ -412,7 +427,9 @@ namespace Priverix {
 		{
 			if(ci.ThumbBitmap == null && ci.ThumbLeng > 0){
 				MemoryStream thumb = new MemoryStream(ci.ThumbBuff);
-				ci.ThumbBitmap = new Bitmap(thumb);
+				Bitmap bmp = new Bitmap(thumb);
+				ci.ThumbBitmap = new Bitmap(bmp);
+				bmp.Dispose();
 				thumb.Close();
 			}
 			
@@ -439,7 +456,9 @@ namespace Priverix {
 		{
 			if(ci.ThumbBitmap == null && ci.ThumbLeng > 0){
 				MemoryStream thumb = new MemoryStream(ci.ThumbBuff);
-				ci.ThumbBitmap = new Bitmap(thumb);
+				Bitmap bmp = new Bitmap(thumb);
+				ci.ThumbBitmap = new Bitmap(bmp);
+				bmp.Dispose();
 				thumb.Close();
 			}
 			Items.Insert(index, ci);
@@ -455,6 +474,7 @@ namespace Priverix {
 		{
 			CiItem ci = Items[index];
 			if(ci.ThumbBitmap != null){
+				ci.ThumbBitmap.Dispose();
 				ci.ThumbBitmap = null;
 			}
 			Items.RemoveAt(index);
@@ -473,6 +493,7 @@ namespace Priverix {
 			if((left_index >= 0 && right_index == -1) || left_index == right_index){
 				CiItem ci = Items[left_index];
 				if(ci.ThumbBitmap != null){
+					ci.ThumbBitmap.Dispose();
 					ci.ThumbBitmap = null;
 				}
 				Items.RemoveAt(left_index);
@@ -481,6 +502,7 @@ namespace Priverix {
 				for(int i=right_index;i>=left_index;i--){
 					CiItem ci = Items[i];
 					if(ci.ThumbBitmap != null){
+						ci.ThumbBitmap.Dispose();
 						ci.ThumbBitmap = null;
 					}
 					Items.RemoveAt(i);
@@ -490,6 +512,7 @@ namespace Priverix {
 				for(int i=Items.Count-1;i>=left_index;i--){
 					CiItem ci = Items[i];
 					if(ci.ThumbBitmap != null){
+						ci.ThumbBitmap.Dispose();
 						ci.ThumbBitmap = null;
 					}
 					Items.RemoveAt(i);
@@ -498,6 +521,7 @@ namespace Priverix {
 				for(int i=right_index;i>=0;i--){
 					CiItem ci = Items[i];
 					if(ci.ThumbBitmap != null){
+						ci.ThumbBitmap.Dispose();
 						ci.ThumbBitmap = null;
 					}
 					Items.RemoveAt(i);
@@ -518,6 +542,7 @@ namespace Priverix {
 				CiItem ci = Items[i];
 				if(ci.SlideMark[mark_plane] != 0){
 					if(ci.ThumbBitmap != null){
+						ci.ThumbBitmap.Dispose();
 						ci.ThumbBitmap = null;
 					}
 					Items.RemoveAt(i);

@@ -107,7 +107,9 @@ namespace Priverix
 					original_bpp = Image.GetPixelFormatSize(bmp.PixelFormat);
 					// Copying into a new Bitmap gives a standard 32bpp ARGB image. The bits per pixel
 					// of the source format are taken before the copy, because the copy loses them.
-					bmp = new Bitmap(bmp);
+					Bitmap srcbmp = bmp;
+					bmp = new Bitmap(srcbmp);
+					srcbmp.Dispose();
 				} catch (Exception exp3) {
 					// Mono の Bitmap(Stream) は読めないデータでも例外にせず、最初の参照で例外になる
 					emg = exp3.Message;
@@ -161,7 +163,9 @@ namespace Priverix
 			// なフォーマットで再描画しておくのが吉である。
 			if (srcbmp != null) {
 				try {
-					srcbmp = new Bitmap(srcbmp);
+					Bitmap loadbmp = srcbmp;
+					srcbmp = new Bitmap(loadbmp);
+					loadbmp.Dispose();
 				} catch (Exception exp3) {
 					emg = exp3.Message;
 					return null;

@@ -146,9 +146,12 @@ namespace Priverix
 			if (ThumbLeng > 0) {
 				Buffer.BlockCopy(buffer, pos, ThumbBuff, 0, (int) ThumbLeng);
 				// The decoder reads the whole 7168-byte buffer. The JPEG data sits at its start
-				// and the zero tail follows it.
+				// and the zero tail follows it. The decoded image is copied, so the thumbnail
+				// needs neither the stream nor the buffer afterwards.
 				MemoryStream ms = new MemoryStream(ThumbBuff);
-				ThumbBitmap = new Bitmap(ms);
+				Bitmap bmp = new Bitmap(ms);
+				ThumbBitmap = new Bitmap(bmp);
+				bmp.Dispose();
 				ms.Close();
 			}
 			pos += MAX_THUMBLEN;
@@ -239,6 +242,7 @@ namespace Priverix
 				ThumbBitmap = bmpThumb;
 				return true;
 			}
+			bmpThumb.Dispose();
 			return false;
 		}
 

@@ -114,6 +114,17 @@ namespace Priverix.Tests
 			Assert.Equal("CMNファイルの読み込みに失敗しました。", state.Text);
 			Assert.Equal(System.Drawing.Color.Crimson, state.ForeColor);
 			Assert.Contains("MB_ICONEXCLAMATION", err.ToString());
+
+			// A file cut short inside an item, or inside the header, is refused the same way.
+			foreach (int length in new[] { CiData.LEN_CIHEAD + CiData.LEN_CIITEM + 100, 50 }) {
+				Make.Catalogue(cmn, Make.Images(home, 2));
+				using (FileStream fs = new FileStream(cmn, FileMode.Open)) {
+					fs.SetLength(length);
+				}
+				Assert.Equal(-2, (int)Ui.Call(f, "_OpenCMN", cmn));
+				Assert.Empty(Ui.Data(f).Items);
+				Assert.Equal("CMNファイルの読み込みに失敗しました。", state.Text);
+			}
 			f.Close();
 		}
 

@@ -344,8 +344,13 @@ namespace Priverix.Tests
 			string wav = Make.Wav(home, "a.wav", 300);
 			string self = Path.Combine(home, "self.cmn");
 			string inner = Path.Combine(home, "inner.cmn");
+			// A nested catalogue cut short inside an item adds nothing.
+			string cut = Make.Catalogue(Path.Combine(home, "cut.cmn"), imgs);
+			using (FileStream fs = new FileStream(cut, FileMode.Open)) {
+				fs.SetLength(fs.Length - 100);
+			}
 			Make.Catalogue(inner, imgs[1], self, inner, wav);
-			Make.Catalogue(self, imgs[0], inner, self, inner, imgs[2], Path.Combine(home, "missing.cmn"));
+			Make.Catalogue(self, imgs[0], inner, self, inner, imgs[2], Path.Combine(home, "missing.cmn"), cut);
 			Form1 f = Ui.Main();
 			Ui.Call(f, "_OpenCMN", self);
 			object[] lists = new object[3];
