@@ -622,6 +622,7 @@ namespace Priverix
                     if (imgtmp != null)
                     {
                         ci.UpdateThumbnail(imgtmp);
+                        imgtmp.Dispose();
                         m_cidata.Touched = true;
                         CpBoard.UpdateSelectedPanel();
                     }
@@ -853,11 +854,10 @@ namespace Priverix
 
         private bool _GenerateAudioPlayList(string fnm, CiItem[] cis)
         {
-            StreamWriter sw;
             try {
                 // Code page 932 is Shift-JIS, so Japanese paths are written in the system code
                 // page instead of UTF-8. FF_RAM entries are left out of the list.
-                sw= new StreamWriter(fnm, false, Encoding.GetEncoding(932));
+                using StreamWriter sw= new StreamWriter(fnm, false, Encoding.GetEncoding(932));
                 foreach(CiItem ci in cis){
                     if(ci.CiType != CiTypes.FF_RAM)      //2011.01.11
                         sw.WriteLine(ci.OriginalFilename);
@@ -871,9 +871,8 @@ namespace Priverix
         }
         private bool _GenerateVideoPlayList(string fnm, CiItem[] cis)
         {
-            StreamWriter sw;
             try {
-                sw = new StreamWriter(fnm, false, Encoding.UTF8);
+                using StreamWriter sw = new StreamWriter(fnm, false, Encoding.UTF8);
                 sw.WriteLine("<?wpl version=\"1.0\"?>");
                 sw.WriteLine("<smil>");
                 sw.WriteLine(" <head>");
@@ -911,9 +910,8 @@ namespace Priverix
             const string FILECLASS_DESCR = "カタログマネージャ5 ファイル";    //2012.01.19
 
             string Progid      = "F7CMN5_file";
-            // %1 is quoted so a catalog path containing spaces reaches the program as one
-            // argument.
-            string cmd         = String.Format("{0} \"%1\"", Application.ExecutablePath);
+            // The program's path and %1 are both quoted, so either may contain spaces.
+            string cmd         = String.Format("\"{0}\" \"%1\"", Application.ExecutablePath);
             string DefIcon     = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "F7caticons.dll");
                      
             bool blnAdminCheck = false;
@@ -933,8 +931,12 @@ namespace Priverix
                 // An empty name sets the key's default value, which holds the description shown
                 // for the file type.
                 rkey.SetValue("", FILECLASS_DESCR);
+                RegistryKey rkey_parent = rkey;
                 rkey = rkey.CreateSubKey("shell\\open");
+                rkey_parent.Close();
+                rkey_parent = rkey;
                 rkey = rkey.CreateSubKey("command");
+                rkey_parent.Close();
                 rkey.SetValue("", cmd);
                 rkey.Close();
             } catch { 
@@ -1009,7 +1011,8 @@ namespace Priverix
                 //中間項目とリザルトを設定する
                 bgw.ReportProgress(i, args[i].Filename);
                 CiItem citmp = new CiItem(args[i].Filename);
-                m_cidata.AddCiItem(citmp);
+                // The list is added to on the UI thread, which reads it for the progress and the board.
+                this.Invoke(new MethodInvoker(delegate { m_cidata.AddCiItem(citmp); }));
             }
 
         }
@@ -1042,7 +1045,7 @@ namespace Priverix
             m_formworker= null;
 
             //完了音
-            CsWin32.CsBeep(MbSounds.MB_ICONINFORMATION);
+            CsWin32.CsBeep(e.Error != null ? MbSounds.MB_ICONEXCLAMATION : MbSounds.MB_ICONINFORMATION);
 
             //List<AddSpec> m_list_addspecは増殖防止としてClearする必要あり 2011.01.11
             m_list_addspec.Clear();
@@ -1055,6 +1058,10 @@ namespace Priverix
             CpBoard.UpdateCiData();
             CpBoard.ShowLastPage();
             _SetMenuButtonState();
+            if (e.Error != null){
+                this.toolStripStatusLabel_State.ForeColor = Color.Crimson;
+                this.toolStripStatusLabel_State.Text = "カタログ項目の追加に失敗しました。";
+            }
         }
 
         //=============================

@@ -89,6 +89,7 @@ namespace Priverix
                     frm_notify.Dispose();
                     return;
                 }
+                frm_notify.Dispose();
 
                 // OK marks each failed entry in the current mark plane, so the missing files can
                 // be picked out on the board.
@@ -231,10 +232,8 @@ namespace Priverix
                 // Copy and move failures are listed only; they cannot be marked.
                 frm_notify.MarkButtonVisible = false;
 
-                if (frm_notify.ShowDialog(this) != System.Windows.Forms.DialogResult.OK)
-                {
-                    frm_notify.Dispose();
-                }
+                frm_notify.ShowDialog(this);
+                frm_notify.Dispose();
             }
             else
             {
