@@ -198,6 +198,7 @@ namespace Priverix {
             g.FillRectangle(brush, m_txtrect);
             g.DrawString(m_title, this.Font, brushtxt,
                          m_txtrect, format);
+            format.Dispose();
             brush.Dispose();
             brushtxt.Dispose();
 

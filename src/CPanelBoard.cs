@@ -451,6 +451,7 @@ namespace Priverix
 					kp.PanelDoubleClick -= CPanel_PanelDoubleClick;
 					kp.PanelDragStart -= CPanel_PanelDragStart;
 					this.Controls.Remove(kp);
+					kp.Dispose();
 				}
 				m_panel_list.Clear();
 				//	setup

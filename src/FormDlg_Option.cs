@@ -275,7 +275,7 @@ namespace Priverix
 			short	height = 0;
 			if( m_left_index >= 0 && m_right_index >= 0 ){
 				// 末尾周回考慮
-				if( m_left_index < m_right_index ){
+				if( m_left_index <= m_right_index ){
 					for( int i=m_left_index; i<=m_right_index; i++ ){
 						CiItem ci = m_cidata.Items[i];
 						if( CiData.IsImageCiType(ci.CiType) == true ){

@@ -494,8 +494,8 @@ namespace Priverix
                 m_video.Play(); // 一時停止していたところから再開(構成は変わらない)
                 return true;
             }
-            // 再生中で、別の物を開く時は一度止める
-            if (m_video != null && m_video.Playing)
+            // 再生中または一時停止中で、別の物を開く時は一度止める
+            if (m_video != null)
             {
                 m_video.Stop();
                 m_video.Dispose();
@@ -620,6 +620,7 @@ namespace Priverix
             g.CopyFromScreen(pt, new Point(0, 0), bmp.Size);
             g.Dispose();
             Clipboard.SetImage(bmp);
+            bmp.Dispose();
         }
 
         //=======================================================================

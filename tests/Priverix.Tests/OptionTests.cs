@@ -188,6 +188,8 @@ namespace Priverix.Tests
 			data.AddCiItem(new CiItem(Make.Image(home, "d.png", 60, 10)));
 			data.Touched = false;
 			Assert.Equal("50x70", _WindowMax(f, 1, 2));
+			// The same item as main and secondary selection is that item alone.
+			Assert.Equal("50x40", _WindowMax(f, 2, 2));
 			// A range that runs past the end goes on from the top.
 			Assert.Equal("90x20", _WindowMax(f, 3, 0));
 			Assert.Equal("90x70", _WindowMax(f, 2, -1));

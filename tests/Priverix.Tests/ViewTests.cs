@@ -136,6 +136,20 @@ namespace Priverix.Tests
 			Assert.Equal(60, CsWin32.CsGetProfile("VideoPlayer", "Volume", 0, Ui.Profile(f)));
 			Assert.Equal(30, CsWin32.CsGetProfile("VideoPlayer", "Left", 0, Ui.Profile(f)));
 			Assert.Equal(40, CsWin32.CsGetProfile("VideoPlayer", "Top", 0, Ui.Profile(f)));
+
+			// Paused, the next item of a line-up stops the paused video and plays its own.
+			player = new FormPlayVideo();
+			player.PlayItems = new[] { new CiItem(Make.Avi(home, "one.avi", 50, 320, 240)), new CiItem(Make.Avi(home, "two.avi", 50, 160, 120)) };
+			player.Show();
+			Ui.Pump();
+			Microsoft.DirectX.AudioVideoPlayback.Video paused = Ui.Get<Microsoft.DirectX.AudioVideoPlayback.Video>(player, "m_video");
+			System.Threading.Thread.Sleep(200);
+			Click(player, "btn_pause");
+			Click(player, "btn_next");
+			Assert.False(paused.Paused);
+			Assert.StartsWith("Video: 160x120", Ui.Get<Label>(player, "lbl_viewsize").Text);
+			player.Close();
+			Ui.Pump();
 		}
 
 		[Fact]
