@@ -620,7 +620,6 @@ namespace Priverix
             g.CopyFromScreen(pt, new Point(0, 0), bmp.Size);
             g.Dispose();
             Clipboard.SetImage(bmp);
-            bmp.Dispose();
         }
 
         //=======================================================================
