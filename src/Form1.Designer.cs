@@ -2,11 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Factory7.Win32;
-using Factory7.Imaging;
-using System.Runtime.Versioning;
-#nullable disable warnings
-
 namespace Priverix;
 
 public partial class Form1 : Form
@@ -18,7 +13,7 @@ public partial class Form1 : Form
     private void InitializeComponent()
     {
         components = new System.ComponentModel.Container();
-        System.ComponentModel.ComponentResourceManager resources2 = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
+        System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
         menuStrip1 = new MenuStrip();
         toolStripMenuItem1 = new ToolStripMenuItem();
         mnu_new = new ToolStripMenuItem();
@@ -149,7 +144,7 @@ public partial class Form1 : Form
         // 
         // mnu_new
         // 
-        mnu_new.Image = (Image)resources2.GetObject("mnu_new.Image");
+        mnu_new.Image = (Image)resources.GetObject("mnu_new.Image");
         mnu_new.ImageScaling = ToolStripItemImageScaling.None;
         mnu_new.Name = "mnu_new";
         mnu_new.ShortcutKeys = Keys.Control | Keys.N;
@@ -159,7 +154,7 @@ public partial class Form1 : Form
         // 
         // mnu_open
         // 
-        mnu_open.Image = (Image)resources2.GetObject("mnu_open.Image");
+        mnu_open.Image = (Image)resources.GetObject("mnu_open.Image");
         mnu_open.ImageScaling = ToolStripItemImageScaling.None;
         mnu_open.Name = "mnu_open";
         mnu_open.ShortcutKeys = Keys.Control | Keys.O;
@@ -169,7 +164,7 @@ public partial class Form1 : Form
         // 
         // mnu_save
         // 
-        mnu_save.Image = (Image)resources2.GetObject("mnu_save.Image");
+        mnu_save.Image = (Image)resources.GetObject("mnu_save.Image");
         mnu_save.ImageScaling = ToolStripItemImageScaling.None;
         mnu_save.Name = "mnu_save";
         mnu_save.Size = new Size(277, 24);
@@ -191,7 +186,7 @@ public partial class Form1 : Form
         // 
         // mnu_print
         // 
-        mnu_print.Image = (Image)resources2.GetObject("mnu_print.Image");
+        mnu_print.Image = (Image)resources.GetObject("mnu_print.Image");
         mnu_print.ImageScaling = ToolStripItemImageScaling.None;
         mnu_print.Name = "mnu_print";
         mnu_print.ShortcutKeys = Keys.Control | Keys.P;
@@ -246,7 +241,7 @@ public partial class Form1 : Form
         // 
         // mnu_exit
         // 
-        mnu_exit.Image = (Image)resources2.GetObject("mnu_exit.Image");
+        mnu_exit.Image = (Image)resources.GetObject("mnu_exit.Image");
         mnu_exit.ImageScaling = ToolStripItemImageScaling.None;
         mnu_exit.Name = "mnu_exit";
         mnu_exit.Size = new Size(277, 24);
@@ -271,7 +266,7 @@ public partial class Form1 : Form
         // mnu_itemedit
         // 
         mnu_itemedit.Name = "mnu_itemedit";
-        mnu_itemedit.ShortcutKeys = Keys.Alt | Keys.MButton | Keys.LButton | Keys.Back;
+        mnu_itemedit.ShortcutKeys = Keys.Alt | Keys.Return;
         mnu_itemedit.Size = new Size(254, 22);
         mnu_itemedit.Text = "項目内容の編集(&E)...";
         mnu_itemedit.Click += new EventHandler(mnu_itemedit_Click);
@@ -327,7 +322,7 @@ public partial class Form1 : Form
         // 
         // mnu_sort_byname
         // 
-        mnu_sort_byname.Image = (Image)resources2.GetObject("mnu_sort_byname.Image");
+        mnu_sort_byname.Image = (Image)resources.GetObject("mnu_sort_byname.Image");
         mnu_sort_byname.ImageScaling = ToolStripItemImageScaling.None;
         mnu_sort_byname.Name = "mnu_sort_byname";
         mnu_sort_byname.Size = new Size(216, 24);
@@ -336,7 +331,7 @@ public partial class Form1 : Form
         // 
         // mnu_sort_byext
         // 
-        mnu_sort_byext.Image = (Image)resources2.GetObject("mnu_sort_byext.Image");
+        mnu_sort_byext.Image = (Image)resources.GetObject("mnu_sort_byext.Image");
         mnu_sort_byext.ImageScaling = ToolStripItemImageScaling.None;
         mnu_sort_byext.Name = "mnu_sort_byext";
         mnu_sort_byext.Size = new Size(216, 24);
@@ -570,7 +565,7 @@ public partial class Form1 : Form
         // 
         // mnu_view
         // 
-        mnu_view.Image = (Image)resources2.GetObject("mnu_view.Image");
+        mnu_view.Image = (Image)resources.GetObject("mnu_view.Image");
         mnu_view.ImageScaling = ToolStripItemImageScaling.None;
         mnu_view.Name = "mnu_view";
         mnu_view.ShortcutKeyDisplayString = "Enter";
@@ -588,7 +583,7 @@ public partial class Form1 : Form
         // 
         // mnu_startslide
         // 
-        mnu_startslide.Image = (Image)resources2.GetObject("mnu_startslide.Image");
+        mnu_startslide.Image = (Image)resources.GetObject("mnu_startslide.Image");
         mnu_startslide.ImageScaling = ToolStripItemImageScaling.None;
         mnu_startslide.Name = "mnu_startslide";
         mnu_startslide.ShortcutKeys = Keys.Control | Keys.S;
@@ -605,7 +600,7 @@ public partial class Form1 : Form
         // 
         // mnu_option
         // 
-        mnu_option.Image = (Image)resources2.GetObject("mnu_option.Image");
+        mnu_option.Image = (Image)resources.GetObject("mnu_option.Image");
         mnu_option.ImageScaling = ToolStripItemImageScaling.None;
         mnu_option.Name = "mnu_option";
         mnu_option.Size = new Size(263, 24);
@@ -652,7 +647,7 @@ public partial class Form1 : Form
         // toolStripButton_New
         // 
         toolStripButton_New.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_New.Image = (Image)resources2.GetObject("toolStripButton_New.Image");
+        toolStripButton_New.Image = (Image)resources.GetObject("toolStripButton_New.Image");
         toolStripButton_New.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_New.ImageTransparentColor = Color.Magenta;
         toolStripButton_New.Name = "toolStripButton_New";
@@ -663,7 +658,7 @@ public partial class Form1 : Form
         // toolStripButton_Open
         // 
         toolStripButton_Open.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_Open.Image = (Image)resources2.GetObject("toolStripButton_Open.Image");
+        toolStripButton_Open.Image = (Image)resources.GetObject("toolStripButton_Open.Image");
         toolStripButton_Open.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_Open.ImageTransparentColor = Color.Magenta;
         toolStripButton_Open.Name = "toolStripButton_Open";
@@ -674,7 +669,7 @@ public partial class Form1 : Form
         // toolStripButton_Save
         // 
         toolStripButton_Save.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_Save.Image = (Image)resources2.GetObject("toolStripButton_Save.Image");
+        toolStripButton_Save.Image = (Image)resources.GetObject("toolStripButton_Save.Image");
         toolStripButton_Save.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_Save.ImageTransparentColor = Color.Magenta;
         toolStripButton_Save.Name = "toolStripButton_Save";
@@ -685,7 +680,7 @@ public partial class Form1 : Form
         // toolStripButton_Exit
         // 
         toolStripButton_Exit.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_Exit.Image = (Image)resources2.GetObject("toolStripButton_Exit.Image");
+        toolStripButton_Exit.Image = (Image)resources.GetObject("toolStripButton_Exit.Image");
         toolStripButton_Exit.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_Exit.ImageTransparentColor = Color.Magenta;
         toolStripButton_Exit.Name = "toolStripButton_Exit";
@@ -696,7 +691,7 @@ public partial class Form1 : Form
         // toolStripButton_Option
         // 
         toolStripButton_Option.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_Option.Image = (Image)resources2.GetObject("toolStripButton_Option.Image");
+        toolStripButton_Option.Image = (Image)resources.GetObject("toolStripButton_Option.Image");
         toolStripButton_Option.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_Option.ImageTransparentColor = Color.Magenta;
         toolStripButton_Option.Name = "toolStripButton_Option";
@@ -707,7 +702,7 @@ public partial class Form1 : Form
         // toolStripButton_Print
         // 
         toolStripButton_Print.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_Print.Image = (Image)resources2.GetObject("toolStripButton_Print.Image");
+        toolStripButton_Print.Image = (Image)resources.GetObject("toolStripButton_Print.Image");
         toolStripButton_Print.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_Print.ImageTransparentColor = Color.Magenta;
         toolStripButton_Print.Name = "toolStripButton_Print";
@@ -723,7 +718,7 @@ public partial class Form1 : Form
         // toolStripButton_Sort1
         // 
         toolStripButton_Sort1.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_Sort1.Image = (Image)resources2.GetObject("toolStripButton_Sort1.Image");
+        toolStripButton_Sort1.Image = (Image)resources.GetObject("toolStripButton_Sort1.Image");
         toolStripButton_Sort1.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_Sort1.ImageTransparentColor = Color.Magenta;
         toolStripButton_Sort1.Name = "toolStripButton_Sort1";
@@ -734,7 +729,7 @@ public partial class Form1 : Form
         // toolStripButton_Sort2
         // 
         toolStripButton_Sort2.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_Sort2.Image = (Image)resources2.GetObject("toolStripButton_Sort2.Image");
+        toolStripButton_Sort2.Image = (Image)resources.GetObject("toolStripButton_Sort2.Image");
         toolStripButton_Sort2.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_Sort2.ImageTransparentColor = Color.Magenta;
         toolStripButton_Sort2.Name = "toolStripButton_Sort2";
@@ -746,7 +741,7 @@ public partial class Form1 : Form
         // 
         toolStripSplitButton_SortOrder.DisplayStyle = ToolStripItemDisplayStyle.Image;
         toolStripSplitButton_SortOrder.DropDownItems.AddRange(new ToolStripItem[] { btnmnu_ascending, btnmnu_descending });
-        toolStripSplitButton_SortOrder.Image = (Image)resources2.GetObject("toolStripSplitButton_SortOrder.Image");
+        toolStripSplitButton_SortOrder.Image = (Image)resources.GetObject("toolStripSplitButton_SortOrder.Image");
         toolStripSplitButton_SortOrder.ImageScaling = ToolStripItemImageScaling.None;
         toolStripSplitButton_SortOrder.ImageTransparentColor = Color.Magenta;
         toolStripSplitButton_SortOrder.Name = "toolStripSplitButton_SortOrder";
@@ -778,7 +773,7 @@ public partial class Form1 : Form
         // toolStripButton_PrevPage
         // 
         toolStripButton_PrevPage.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_PrevPage.Image = (Image)resources2.GetObject("toolStripButton_PrevPage.Image");
+        toolStripButton_PrevPage.Image = (Image)resources.GetObject("toolStripButton_PrevPage.Image");
         toolStripButton_PrevPage.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_PrevPage.ImageTransparentColor = Color.Magenta;
         toolStripButton_PrevPage.Name = "toolStripButton_PrevPage";
@@ -789,7 +784,7 @@ public partial class Form1 : Form
         // toolStripButton_NextPage
         // 
         toolStripButton_NextPage.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_NextPage.Image = (Image)resources2.GetObject("toolStripButton_NextPage.Image");
+        toolStripButton_NextPage.Image = (Image)resources.GetObject("toolStripButton_NextPage.Image");
         toolStripButton_NextPage.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_NextPage.ImageTransparentColor = Color.Magenta;
         toolStripButton_NextPage.Name = "toolStripButton_NextPage";
@@ -805,7 +800,7 @@ public partial class Form1 : Form
         // toolStripButton_View
         // 
         toolStripButton_View.DisplayStyle = ToolStripItemDisplayStyle.Image;
-        toolStripButton_View.Image = (Image)resources2.GetObject("toolStripButton_View.Image");
+        toolStripButton_View.Image = (Image)resources.GetObject("toolStripButton_View.Image");
         toolStripButton_View.ImageScaling = ToolStripItemImageScaling.None;
         toolStripButton_View.ImageTransparentColor = Color.Magenta;
         toolStripButton_View.Name = "toolStripButton_View";
@@ -817,7 +812,7 @@ public partial class Form1 : Form
         // 
         toolStripSplitButton_Play.DisplayStyle = ToolStripItemDisplayStyle.Image;
         toolStripSplitButton_Play.DropDownItems.AddRange(new ToolStripItem[] { btnmnu_effect_nop, btnmnu_effect_overwrap, btnmnu_effect_fadein, btnmnu_effect_fadeout, btnmnu_effect_fadeinout, btnmnu_effect_mosaic, toolStripSeparator1, btnmnu_play_all, btnmnu_play_marked, btnmnu_play_nomarked });
-        toolStripSplitButton_Play.Image = (Image)resources2.GetObject("toolStripSplitButton_Play.Image");
+        toolStripSplitButton_Play.Image = (Image)resources.GetObject("toolStripSplitButton_Play.Image");
         toolStripSplitButton_Play.ImageScaling = ToolStripItemImageScaling.None;
         toolStripSplitButton_Play.ImageTransparentColor = Color.Magenta;
         toolStripSplitButton_Play.Name = "toolStripSplitButton_Play";
@@ -949,7 +944,7 @@ public partial class Form1 : Form
         // 
         // imageList_button_sort
         // 
-        imageList_button_sort.ImageStream = (ImageListStreamer)resources2.GetObject("imageList_button_sort.ImageStream");
+        imageList_button_sort.ImageStream = (ImageListStreamer)resources.GetObject("imageList_button_sort.ImageStream");
         imageList_button_sort.TransparentColor = Color.Transparent;
         imageList_button_sort.Images.SetKeyName(0, "tb4_ascending.gif");
         imageList_button_sort.Images.SetKeyName(1, "tb4_descending.gif");
@@ -1000,7 +995,7 @@ public partial class Form1 : Form
         Controls.Add(statusStrip1);
         Controls.Add(toolStrip1);
         Controls.Add(menuStrip1);
-        Icon = (Icon)resources2.GetObject("$this.Icon");
+        Icon = (Icon)resources.GetObject("$this.Icon");
         MaximizeBox = false;
         Name = "Form1";
         SizeGripStyle = SizeGripStyle.Hide;
