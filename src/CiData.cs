@@ -61,21 +61,21 @@ namespace Priverix {
 
 		public static bool IsImageCiType(CiTypes citype)
 		{
-			if((int)citype >= 1 && (int)citype <= 10){
+			if(citype >= CiTypes.FF_IMAGE_MIN && citype <= CiTypes.FF_WMF){
 				return true;
 			}
 			return false;
 		}
 		public static bool IsAudioCiType(CiTypes citype)
 		{
-			if((int)citype >= 50 && (int)citype <= 65){
+			if(citype >= CiTypes.FF_AUDIO_MIN && citype <= CiTypes.FF_AUDIO_MAX){
 				return true;
 			}
 			return false;
 		}
 		public static bool IsVideoCiType(CiTypes citype)
 		{
-			if((int)citype >= 70 && (int)citype <= 78){
+			if(citype >= CiTypes.FF_MOVIE_MIN && citype <= CiTypes.FF_MOVIE_MAX){
 				return true;
 			}
 			return false;

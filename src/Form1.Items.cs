@@ -154,7 +154,7 @@ namespace Priverix
             else                                //1枚を超える場合は非同期で追加する
             {
                 m_formworker= new FormWorker();
-                m_formworker.WorkID= 1;            //2011.12.26
+                m_formworker.WorkID= WORKID_ADDITEM;            //2011.12.26
                 m_formworker.Text= "カタログ項目の追加処理中・・・";
                 m_formworker.FixedText= "処理中ファイル:";
                 m_formworker.BarStyle= ProgressBarStyle.Blocks;
@@ -289,7 +289,7 @@ namespace Priverix
                         menuStrip1.Enabled = false;
                         toolStrip1.Enabled = false;
                         m_formworker = new FormWorker();
-                        m_formworker.WorkID= 2;              //2011.12.26
+                        m_formworker.WorkID= WORKID_FOLDERSEARCH;              //2011.12.26
                         m_formworker.Text= "カタログ追加項目の検索処理中・・・";
                         m_formworker.FixedText= "処理中フォルダ:";
                         m_formworker.VisibleAbortButton= false;
@@ -494,9 +494,9 @@ namespace Priverix
 
             int    remove_orgfile= ((remove_type & REMOVE_ORIGINALFILE)== 0 ? 0 : 1);
 
-            // Bit 1 (the selected item) takes precedence over bit 2 (marked items) when both are
-            // set.
-            if ((remove_type & 1)!= 0)                  //選択している項目を削除する
+            // REMOVE_LEFTSELITEM (the selected item) takes precedence over REMOVE_MARKEDITEM
+            // (marked items) when both are set.
+            if ((remove_type & REMOVE_LEFTSELITEM)!= 0)                //選択している項目を削除する
             {
                 if (remove_orgfile!= 0){
                     msg = String.Format("項目 {0} とそのオリジナルファイル\r\n{1} を削除してもよろしいですか？　", m_cidata.Items[i].Title, m_cidata.Items[i].OriginalFilename);
@@ -504,7 +504,7 @@ namespace Priverix
                     msg = String.Format("項目 {0} をカタログから削除してもよろしいですか？　", m_cidata.Items[i].Title);
                 }
             }
-            else if ((remove_type & 2)!= 0)             //マークされている項目を削除する
+            else if ((remove_type & REMOVE_MARKEDITEM)!= 0)           //マークされている項目を削除する
             {
                 col_max_item= 1;
                 if (remove_orgfile!= 0){
@@ -685,7 +685,7 @@ namespace Priverix
             // m_list_notify and returns 0.
             if (m_cidata.Items.Count > 1000){
                 m_formworker = new FormWorker();
-                m_formworker.WorkID= 4;          //2011.12.26
+                m_formworker.WorkID= WORKID_EXISTCHECK;          //2011.12.26
                 m_formworker.Text= "オリジナルファイルの存在チェック処理中・・・";
                 m_formworker.FixedText= "処理中ファイル:";
                 m_formworker.BarStyle= ProgressBarStyle.Blocks;
@@ -736,7 +736,7 @@ namespace Priverix
 
             } else {
                 m_formworker= new FormWorker();
-                m_formworker.WorkID= 3;           //2011.12.26
+                m_formworker.WorkID= WORKID_REBUILDTHUMB;           //2011.12.26
                 m_formworker.Text= "サムネイル画像の再生成処理中・・・";
                 m_formworker.FixedText= "処理中ファイル:";
                 m_formworker.BarStyle= ProgressBarStyle.Blocks;
