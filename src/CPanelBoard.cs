@@ -377,7 +377,7 @@ namespace Priverix
 		{
 			Application.DoEvents();
 			//<< 通知イベントで自動設定 >>
-			_OnItemRequestNotify(CpbRequest.AUTOGEM_THUMB);
+			_OnItemRequestNotify(CpbRequest.AUTOGEN_THUMB);
 		}
 		//【この項目のオリジナルファイルをコピーする】
 		private void mnu_orgfile_copy_Click(object sender, EventArgs e)

@@ -26,13 +26,13 @@ namespace Priverix
 		/// <summary>
 		/// MIMEタイプを指定し、エンコーダ情報を取得する
 		/// </summary>
-		/// <param name="mineType"></param>
+		/// <param name="mimeType"></param>
 		/// <returns></returns>
-		private static ImageCodecInfo _GetEncoderInfo(string mineType)
+		private static ImageCodecInfo _GetEncoderInfo(string mimeType)
 		{
 			ImageCodecInfo[] encs = ImageCodecInfo.GetImageEncoders();
 			foreach (ImageCodecInfo enc in encs) {
-				if (enc.MimeType == mineType) {
+				if (enc.MimeType == mimeType) {
 					return enc;
 				}
 			}

@@ -269,12 +269,12 @@ namespace Priverix
 			ThumbBitmap = null;
 		}
 
-		public CiItem(string orignalfnm)
+		public CiItem(string originalfnm)
 		{
 			// Only image types are loaded. For other types the size and thumbnail stay 0 or empty.
-			CiType = CiData.IsCiType(orignalfnm);
-			OriginalFilename = orignalfnm;
-			Title = Path.GetFileName(orignalfnm);
+			CiType = CiData.IsCiType(originalfnm);
+			OriginalFilename = originalfnm;
+			Title = Path.GetFileName(originalfnm);
 			Comment = "";
 			OriginalWidth = 0;
 			OriginalHeight = 0;
@@ -290,7 +290,7 @@ namespace Priverix
 
 			if (CiData.IsImageCiType(CiType)) {
 				int original_bpp;
-				Bitmap srcbmp = CiImaging.LoadImageFile(CiType, orignalfnm, out original_bpp);
+				Bitmap srcbmp = CiImaging.LoadImageFile(CiType, originalfnm, out original_bpp);
 				if (srcbmp != null) {
 					// Dimensions are stored as short, so sizes above 32767 wrap.
 					OriginalWidth = (short) srcbmp.Width;

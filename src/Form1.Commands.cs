@@ -208,8 +208,8 @@ namespace Priverix
       deform.PrintPageNumber = m_print_pageno;
       deform.SaveCmnIsUpperExt = m_upper_cmnext;
       deform.ThumbBackColorMode = m_backcolor_mode;
-      deform.InhibidScreenSaverSlideOn = m_inhibitss_sld;
-      deform.InhibidScreenSaverVdoPlay = m_inhibitss_vdo;
+      deform.InhibitScreenSaverSlideOn = m_inhibitss_sld;
+      deform.InhibitScreenSaverVdoPlay = m_inhibitss_vdo;
       deform.PanelSizeX = m_pnlx;
       deform.PanelSizeY = m_pnly;
       // Cancel leaves every setting unchanged. On OK the new slide settings also become the
@@ -227,8 +227,8 @@ namespace Priverix
       m_print_pageno = deform.PrintPageNumber;
       m_upper_cmnext = deform.SaveCmnIsUpperExt;
       m_backcolor_mode = deform.ThumbBackColorMode;
-      m_inhibitss_sld = deform.InhibidScreenSaverSlideOn;
-      m_inhibitss_vdo = deform.InhibidScreenSaverVdoPlay;
+      m_inhibitss_sld = deform.InhibitScreenSaverSlideOn;
+      m_inhibitss_vdo = deform.InhibitScreenSaverVdoPlay;
       m_pnlx = deform.PanelSizeX;
       m_pnly = deform.PanelSizeY; 
       m_default_slideparam = deform.SlideParam;
@@ -780,7 +780,7 @@ namespace Priverix
       mnu_markplane.Enabled = b;
       mnu_saveindex.Enabled = b;
       mnu_comment_export.Enabled = b;
-      mnu_comment_inport.Enabled = b;
+      mnu_comment_import.Enabled = b;
       mnu_comment_copy.Enabled = b;
       mnu_find.Enabled = b;
       mnu_orgfile_exist.Enabled = b;
@@ -1390,7 +1390,7 @@ namespace Priverix
     }
 
     // コメント内容のインポート
-    private void mnu_comment_inport_Click(object sender, EventArgs e)
+    private void mnu_comment_import_Click(object sender, EventArgs e)
     {
       string fname = _OpenSelectCommImport();
       if (fname == "") {
@@ -1478,7 +1478,7 @@ namespace Priverix
     private void mnu_orgfile_exist_Click(object sender, EventArgs e)
     {
       m_list_notify.Clear();
-      if (_CiItemCheckOrginal() == 0) {
+      if (_CiItemCheckOriginal() == 0) {
         _NotifyMissingOriginals();
       }
     }
@@ -1541,7 +1541,7 @@ namespace Priverix
           }
           CpBoard.UpdateSelectedPanel();
           break;
-        case CpbRequest.AUTOGEM_THUMB: {
+        case CpbRequest.AUTOGEN_THUMB: {
           CiItem first = CiData.LoadFirstCiItemIfImage(ci.OriginalFilename);
           if (first == null) {
             CsWin32.CsBeep(MbSounds.MB_ICONEXCLAMATION);

@@ -60,7 +60,7 @@ public partial class Form1 : Form
         mnu_saveindex = new ToolStripMenuItem();
         toolStripMenuItem3 = new ToolStripMenuItem();
         mnu_comment_export = new ToolStripMenuItem();
-        mnu_comment_inport = new ToolStripMenuItem();
+        mnu_comment_import = new ToolStripMenuItem();
         mnu_comment_copy = new ToolStripMenuItem();
         toolStripSeparator2 = new ToolStripSeparator();
         mnu_find = new ToolStripMenuItem();
@@ -460,7 +460,7 @@ public partial class Form1 : Form
         // 
         // toolStripMenuItem3
         // 
-        toolStripMenuItem3.DropDownItems.AddRange(new ToolStripItem[] { mnu_comment_export, mnu_comment_inport, mnu_comment_copy, toolStripSeparator2, mnu_find, toolStripSeparator3, mnu_orgfile_exist, mnu_rebuild_thumb });
+        toolStripMenuItem3.DropDownItems.AddRange(new ToolStripItem[] { mnu_comment_export, mnu_comment_import, mnu_comment_copy, toolStripSeparator2, mnu_find, toolStripSeparator3, mnu_orgfile_exist, mnu_rebuild_thumb });
         toolStripMenuItem3.Name = "toolStripMenuItem3";
         toolStripMenuItem3.Size = new Size(62, 22);
         toolStripMenuItem3.Text = "拡張(&X)";
@@ -473,12 +473,12 @@ public partial class Form1 : Form
         mnu_comment_export.Text = "コメント内容のエクスポート(&E)...";
         mnu_comment_export.Click += new EventHandler(mnu_comment_export_Click);
         // 
-        // mnu_comment_inport
+        // mnu_comment_import
         // 
-        mnu_comment_inport.Name = "mnu_comment_inport";
-        mnu_comment_inport.Size = new Size(322, 22);
-        mnu_comment_inport.Text = "コメント内容のインポート(&I)...";
-        mnu_comment_inport.Click += new EventHandler(mnu_comment_inport_Click);
+        mnu_comment_import.Name = "mnu_comment_import";
+        mnu_comment_import.Size = new Size(322, 22);
+        mnu_comment_import.Text = "コメント内容のインポート(&I)...";
+        mnu_comment_import.Click += new EventHandler(mnu_comment_import_Click);
         // 
         // mnu_comment_copy
         // 

@@ -678,7 +678,7 @@ namespace Priverix
         }
 
         //オリジナルファイルの存在チェック
-        private int _CiItemCheckOrginal()
+        private int _CiItemCheckOriginal()
         {
             // For more than 1000 items the check runs on worker 3 and this returns 1 at once,
             // before any results exist. Otherwise it runs inline, appends the missing files to

@@ -179,7 +179,7 @@ namespace Priverix
 		private ToolStripMenuItem mnu_option;
 		private ToolStripMenuItem mnu_history_clear;
 		private ToolStripMenuItem mnu_comment_export;
-		private ToolStripMenuItem mnu_comment_inport;
+		private ToolStripMenuItem mnu_comment_import;
 		private ToolStripMenuItem mnu_comment_copy;
 		private ToolStripSeparator toolStripSeparator2;
 		private ToolStripMenuItem mnu_find;

@@ -120,12 +120,12 @@ namespace Priverix
 				return chk_videoplayer.Checked ? 1 : 0;
 			}
 		}
-		public bool InhibidScreenSaverSlideOn
+		public bool InhibitScreenSaverSlideOn
 		{
 			get { return chk_inhibitss1.Checked; }
 			set { chk_inhibitss1.Checked = value; }
 		}
-		public bool InhibidScreenSaverVdoPlay
+		public bool InhibitScreenSaverVdoPlay
 		{
 			get { return chk_inhibitss2.Checked; }
 			set { chk_inhibitss2.Checked = value; }

@@ -3,7 +3,7 @@ using System;
 namespace Priverix
 {
 	/// <summary>
-	/// AddSpev 構造体
+	/// AddSpec 構造体
 	/// </summary>
 	public struct AddSpec
 	{

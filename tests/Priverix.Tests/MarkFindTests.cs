@@ -186,7 +186,7 @@ namespace Priverix.Tests
 				imgs[2] + "\tタブ\t入り",
 			}, Encoding.GetEncoding(932));
 			Ui.PickFile(txt);
-			Ui.Click(f, "mnu_comment_inport");
+			Ui.Click(f, "mnu_comment_import");
 			Assert.Equal(new[] { "大文字の名前", "そのまま", "タブ\t入り" }, data.Items.Select(i => i.Comment));
 			Assert.True(data.Touched);
 
@@ -196,7 +196,7 @@ namespace Priverix.Tests
 			StringWriter err = new StringWriter();
 			Console.SetError(err);
 			Ui.PickFile(txt);
-			Ui.Click(f, "mnu_comment_inport");
+			Ui.Click(f, "mnu_comment_import");
 			Assert.Contains("MB_ICONEXCLAMATION", err.ToString());
 			Assert.False(data.Touched);
 			f.Close();
@@ -217,7 +217,7 @@ namespace Priverix.Tests
 				imgs[1] + "\t" + new string('b', 800),
 			}, Encoding.GetEncoding(932));
 			Ui.PickFile(txt);
-			Ui.Click(f, "mnu_comment_inport");
+			Ui.Click(f, "mnu_comment_import");
 			Ui.Click(f, "mnu_save");
 			CiData back = new CiData();
 			Assert.Equal(0, back.LoadCMN(cmn));
@@ -251,7 +251,7 @@ namespace Priverix.Tests
 		{
 			string home = Ui.NewHome();
 			Form1 f = Ui.Main();
-			string[] commands = { "mnu_comment_export", "mnu_comment_inport", "mnu_comment_copy", "mnu_find", "mnu_orgfile_exist", "mnu_rebuild_thumb" };
+			string[] commands = { "mnu_comment_export", "mnu_comment_import", "mnu_comment_copy", "mnu_find", "mnu_orgfile_exist", "mnu_rebuild_thumb" };
 			ToolStripMenuItem ext = Ui.Get<ToolStripMenuItem>(f, "toolStripMenuItem3");
 			ext.ShowDropDown();
 			Assert.All(commands, c => Assert.False(Ui.Get<ToolStripItem>(f, c).Enabled));
