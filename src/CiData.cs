@@ -440,7 +440,7 @@ namespace Priverix {
 				ID3Tag tag = CiID3Tag.GetID3Tag(ci.OriginalFilename);
 				ci.Comment = tag.Artist_and_Song_Name();
 			}else if(ci.CiType == CiTypes.FF_MCI_MIN && ci.Comment == ""){
-				string tag = CiIDSFM.GetSMFTag(ci.OriginalFilename);
+				string tag = CiSMFTag.GetSMFTag(ci.OriginalFilename);
 				ci.Comment = tag.Trim();
 			}
 

@@ -291,7 +291,7 @@ namespace Priverix
             _SetMenuButtonState();
 			/* FindのOption初期化 */
 			m_find_textlist = new List<string>();
-			m_find_condition = FindCondition.TopAmbi;
+			m_find_condition = FindCondition.FC_DEFAULT;
 			m_formfind_location = Point.Empty;
 			m_lastfind_index = -1;
             /* 動的に親プロセスフルパスを取得する */

@@ -333,7 +333,7 @@ namespace Priverix.Tests
 			Assert.False(find(FindCondition.FC_COMMENT | FindCondition.FC_TITLE, "Fruit"));
 			Assert.False(find(FindCondition.FC_TITLE, "apple"));
 			Assert.True(find(FindCondition.FC_TITLE | FindCondition.FC_CIGNORE, "aPPLE"));
-			Assert.False(find(FindCondition.TopAmbi, ""));
+			Assert.False(find(FindCondition.FC_DEFAULT, ""));
 
 			// Marked on the current mark page finds the item without any text.
 			Assert.False(find(FindCondition.FC_MARKED, ""));

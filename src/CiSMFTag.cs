@@ -4,7 +4,7 @@ using System.Text;
 
 namespace Priverix
 {
-	public class CiIDSFM
+	public class CiSMFTag
 	{
 		/// <summary>
 		/// Standard MIDI File の最初のトラックにあるシーケンス名/トラック名(メタイベント 0x03)を取得する
