@@ -8,8 +8,6 @@ namespace Priverix
 	public enum CiTypes
 	{
 		FF_UNKNOWN		= 0,
-		Invalid			= FF_UNKNOWN,
-		ERROR			= FF_UNKNOWN,
 		// 画像 (1..10)
 		FF_IMAGE_MIN	= 1,	// JPG
 		FF_DIB			= 2,

@@ -193,7 +193,7 @@ namespace Priverix
                     fldqueue.Enqueue(fnm);
                 } else {
                     citype = CiData.IsCiType(fnm);
-                    if (citype != CiTypes.Invalid)
+                    if (citype != CiTypes.FF_UNKNOWN)
                     {
                         if (!m_cidata.ContainOriginalFile(fnm)){
 
@@ -305,7 +305,7 @@ namespace Priverix
                     foreach(string fnm in ftmp)
                     {
                         citype= CiData.IsCiType(fnm);
-                        if (citype != CiTypes.Invalid)
+                        if (citype != CiTypes.FF_UNKNOWN)
                         {
                             if (!m_cidata.ContainOriginalFile(fnm)){
 

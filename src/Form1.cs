@@ -315,7 +315,7 @@ namespace Priverix
         {
             /* ワーカー窓が開状態の場合は終了要求を引っ込めてビープする。 */
             if (m_formworker != null){
-                Win32.CsWin32.CsBeep(Factory7.MbSounds.Exclamation);
+                Win32.CsWin32.CsBeep(Factory7.MbSounds.MB_ICONEXCLAMATION);
                 e.Cancel = true;
                 return;
             }

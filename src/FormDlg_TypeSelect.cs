@@ -139,10 +139,10 @@ namespace Priverix {
             // EntriesIn must be set before the dialog is shown, or this loop throws on a null
             // array.
             foreach (string se in m_entries_in) {
-                // Entries that resolve to CiTypes.ERROR are dropped here and can never reach
+                // Entries that resolve to CiTypes.FF_UNKNOWN are dropped here and can never reach
                 // EntriesOut.
                 ct = CiData.IsCiType(se);
-                if (ct != CiTypes.ERROR){
+                if (ct != CiTypes.FF_UNKNOWN){
                     m_adspec_work.Add(new AddSpec(ct, se));
                     for (int i = 0; i < m_cbox.Length; i++){
                         // A box is ticked as soon as one entry of its type is present. Its Tag
@@ -155,7 +155,7 @@ namespace Priverix {
                 }
             }
             // The beep runs after the boxes reflect the folder's contents.
-            CsWin32.CsBeep(MbSounds.Info);
+            CsWin32.CsBeep(MbSounds.MB_ICONINFORMATION);
         }
 
         private void btn_img_Click(object sender, EventArgs e) {

@@ -11,10 +11,8 @@ namespace Factory7
 	{
 		MB_OK = 0x00,
 		MB_ICONEXCLAMATION = 0x30,
-		Exclamation = MB_ICONEXCLAMATION,
 		MB_ICONASTERISK = 0x40,
 		MB_ICONINFORMATION = MB_ICONASTERISK,
-		Info = MB_ICONASTERISK,
 	}
 
 	/// <summary>
