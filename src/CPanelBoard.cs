@@ -1021,7 +1021,7 @@ namespace Priverix
 			{
 				case CiTypes.FF_CAT:
 					return imglist_default.Images[1]; //Cmn.bmp
-				case CiTypes.FF_MCI_MIN:
+				case CiTypes.FF_MIDI:
 					return imglist_default.Images[2]; // Mid.bmp
 				case CiTypes.FF_WAVE:
 					return imglist_default.Images[4]; // Wav.bmp
@@ -1064,7 +1064,7 @@ namespace Priverix
 		{
 			switch (citype)
 			{
-				case CiTypes.FF_MCI_MIN:
+				case CiTypes.FF_MIDI:
 					return imglist_default.Images[3]; // Mid2.bmp
 				case CiTypes.FF_WAVE:
 					return imglist_default.Images[5]; // Wav2.bmp

@@ -26,7 +26,7 @@ namespace Priverix {
 			switch(ext){
 				case ".cmn":
 					return CiTypes.FF_CAT;
-				case ".jpg":	case ".jpeg":	return CiTypes.FF_IMAGE_MIN;
+				case ".jpg":	case ".jpeg":	return CiTypes.FF_JPG;
 				case ".bmp":					return CiTypes.FF_DIB;
 				case ".tga":					return CiTypes.FF_TGA;
 				case ".pcd":					return CiTypes.FF_PCD;
@@ -37,7 +37,7 @@ namespace Priverix {
 				case ".png":					return CiTypes.FF_PNG;
 				case ".wmf":					return CiTypes.FF_WMF;
 				
-				case ".mid":					return CiTypes.FF_MCI_MIN;
+				case ".mid":					return CiTypes.FF_MIDI;
 				case ".wav":					return CiTypes.FF_WAVE;
 				case ".aif":	case ".aiff":	return CiTypes.FF_EXT_SOUND;
 				case ".ram":					return CiTypes.FF_RAM;
@@ -84,7 +84,7 @@ namespace Priverix {
 		public static bool IsPlayableAudioCiType(CiTypes citype)
 		{
 			switch(citype){
-				case CiTypes.FF_MCI_MIN:
+				case CiTypes.FF_MIDI:
 				case CiTypes.FF_WAVE:
 				case CiTypes.FF_MP3:
 				case CiTypes.FF_WMA:
@@ -439,7 +439,7 @@ namespace Priverix {
 			}else if(ci.CiType == CiTypes.FF_MP3 && ci.Comment == ""){
 				ID3Tag tag = CiID3Tag.GetID3Tag(ci.OriginalFilename);
 				ci.Comment = tag.Artist_and_Song_Name();
-			}else if(ci.CiType == CiTypes.FF_MCI_MIN && ci.Comment == ""){
+			}else if(ci.CiType == CiTypes.FF_MIDI && ci.Comment == ""){
 				string tag = CiSMFTag.GetSMFTag(ci.OriginalFilename);
 				ci.Comment = tag.Trim();
 			}

@@ -9,7 +9,8 @@ namespace Priverix
 	{
 		FF_UNKNOWN		= 0,
 		// 画像 (1..10)
-		FF_IMAGE_MIN	= 1,	// JPG
+		FF_IMAGE_MIN	= 1,
+		FF_JPG			= 1,
 		FF_DIB			= 2,
 		FF_TGA			= 3,
 		FF_PCD			= 4,
@@ -21,7 +22,7 @@ namespace Priverix
 		FF_WMF			= 10,
 		// 音楽 (50..65)
 		FF_AUDIO_MIN	= 50,
-		FF_MCI_MIN		= 50,	// MIDI
+		FF_MIDI			= 50,
 		FF_WAVE			= 51,
 		FF_EXT_SOUND	= 52,
 		FF_RAM			= 53,

@@ -120,7 +120,7 @@ namespace Priverix {
 
         static string _GetTypeName(CiTypes ct) {
             switch (ct) {
-                case CiTypes.FF_IMAGE_MIN:  return "画像 (JPG)";
+                case CiTypes.FF_JPG:        return "画像 (JPG)";
                 case CiTypes.FF_DIB:        return "画像 (BMP)";
                 case CiTypes.FF_TGA:        return "画像 (TGA)";
                 case CiTypes.FF_PCD:        return "画像 (PCD)";
@@ -130,7 +130,7 @@ namespace Priverix {
                 case CiTypes.FF_GIF:        return "画像 (GIF)";
                 case CiTypes.FF_PNG:        return "画像 (PNG)";
                 case CiTypes.FF_WMF:        return "画像 (WMF)";
-                case CiTypes.FF_MCI_MIN:    return "音楽 (MIDI)";
+                case CiTypes.FF_MIDI:       return "音楽 (MIDI)";
                 case CiTypes.FF_WAVE:       return "音楽 (WAV)";
                 case CiTypes.FF_EXT_SOUND:  return "音楽 (AIFF)";
                 case CiTypes.FF_RAM:        return "音楽 (RAM)";

@@ -98,7 +98,7 @@ namespace Priverix {
             // position, so inserting a box above them changes which boxes get disabled. All 27
             // slots must be filled, because the loops dereference every element, so adding a box
             // also means growing the array.
-            m_cbox[i] = chk_jpg; m_cbox[i++].Tag = CiTypes.FF_IMAGE_MIN; //JPG = image/jpeg
+            m_cbox[i] = chk_jpg; m_cbox[i++].Tag = CiTypes.FF_JPG; //JPG = image/jpeg
             m_cbox[i] = chk_bmp; m_cbox[i++].Tag = CiTypes.FF_DIB; //BMP ="image/bmp";
             m_cbox[i] = chk_tga; m_cbox[i++].Tag = CiTypes.FF_TGA; //TGA ="image/tga";
             m_cbox[i] = chk_pcd; m_cbox[i++].Tag = CiTypes.FF_PCD; //PCD ="image/pcd";
@@ -108,7 +108,7 @@ namespace Priverix {
             m_cbox[i] = chk_gif; m_cbox[i++].Tag = CiTypes.FF_GIF; //GIF ="image/gif";
             m_cbox[i] = chk_png; m_cbox[i++].Tag = CiTypes.FF_PNG; //PNG = "image/png";
             m_cbox[i] = chk_wmf; m_cbox[i++].Tag = CiTypes.FF_WMF; //WMF
-            m_cbox[i] = chk_mid; m_cbox[i++].Tag = CiTypes.FF_MCI_MIN; //MIDI = "video/midi";
+            m_cbox[i] = chk_mid; m_cbox[i++].Tag = CiTypes.FF_MIDI; //MIDI = "video/midi";
             m_cbox[i] = chk_wav; m_cbox[i++].Tag = CiTypes.FF_WAVE; //WAVE ="audio/wav";
             m_cbox[i] = chk_aif; m_cbox[i++].Tag = CiTypes.FF_EXT_SOUND;   //AIFF = "audio/aiff";
             m_cbox[i] = chk_ram; m_cbox[i++].Tag = CiTypes.FF_RAM;   //RAM =  "audio/ram";

@@ -47,7 +47,7 @@ namespace Priverix.Tests
 			CiItem a = back.Items[0];
 			Assert.Equal(img, a.OriginalFilename);
 			Assert.Equal("写真.jpg", a.Title);
-			Assert.Equal(CiTypes.FF_IMAGE_MIN, a.CiType);
+			Assert.Equal(CiTypes.FF_JPG, a.CiType);
 			Assert.Equal(400, a.OriginalWidth);
 			Assert.Equal(300, a.OriginalHeight);
 			Assert.Equal(new Size(96, 72), a.ThumbBitmap.Size);

@@ -39,7 +39,7 @@ namespace Priverix.Tests
 			CiItem ci = Ui.Data(f).Items[1];
 			Assert.Equal(jpg, ci.OriginalFilename);
 			Assert.Equal("new.jpg", ci.Title);
-			Assert.Equal(CiTypes.FF_IMAGE_MIN, ci.CiType);
+			Assert.Equal(CiTypes.FF_JPG, ci.CiType);
 			Assert.Equal("新しいコメント", ci.Comment);
 			Assert.True(Ui.Data(f).Touched);
 			Assert.Equal("new.jpg", Ui.Board(f).SelectedPanel.Title);
