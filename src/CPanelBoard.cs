@@ -942,7 +942,7 @@ namespace Priverix
 			m_cidata.Touched = true;
 			if (m_cp_selectL != null)
 			{
-				m_cp_selectL.Marked = (short)kv;
+				m_cp_selectL.Marked = kv;
 				m_cp_selectL.Invalidate();
 				//<表示中パネルのマークを更新した事を通知>
 				if (PageChanged != null)

@@ -650,7 +650,7 @@ namespace Priverix {
 		/// <returns>ItemsのCiItemのうち画像要素を配列にして返す</returns>
 		public CiItem[] GetImageItems()
 		{
-			List<Priverix.CiItem> itemLst = new List<CiItem>();
+			List<CiItem> itemLst = new List<CiItem>();
 			foreach(CiItem ci in Items){
 				if(IsImageCiType(ci.CiType)){
 					itemLst.Add(ci);

@@ -180,7 +180,7 @@ namespace Priverix
 			Buffer.BlockCopy(bblk, 0, bytes, pos, bblk.Length); pos += 2;
 			// -> SlideWinsize（４バイト）
 			int l = (SlideParam.SlideWinsize.Width << 16 | (ushort) SlideParam.SlideWinsize.Height);
-			bblk = BitConverter.GetBytes((int) l);
+			bblk = BitConverter.GetBytes(l);
 			Buffer.BlockCopy(bblk, 0, bytes, pos, bblk.Length); pos += 4;
 			// -> SlideWinpos.X（２バイト）
 			bblk = BitConverter.GetBytes((short) SlideParam.SlideWinpos.X);
@@ -207,7 +207,7 @@ namespace Priverix
 			bblk = BitConverter.GetBytes((short) SlideParam.SlScreenChangeFreq);
 			Buffer.BlockCopy(bblk, 0, bytes, pos, bblk.Length); pos += 2;
 			// -> SlideGamma（8バイト）
-			bblk = BitConverter.GetBytes((double) SlideParam.SlideGamma);
+			bblk = BitConverter.GetBytes(SlideParam.SlideGamma);
 			Buffer.BlockCopy(bblk, 0, bytes, pos, bblk.Length); pos += 8;
 			// -> InternalAudio（2バイト）
 			bblk = BitConverter.GetBytes((short) InternalAudio);
@@ -270,7 +270,7 @@ namespace Priverix
 			SlideParam.SlScreenChangeHeight = BitConverter.ToInt16(buffer, pos); pos += 2;
 			SlideParam.SlScreenChangeBpp = BitConverter.ToInt16(buffer, pos); pos += 2;
 			SlideParam.SlScreenChangeFreq = BitConverter.ToInt16(buffer, pos); pos += 2;
-			SlideParam.SlideGamma = (double) BitConverter.ToDouble(buffer, pos); pos += 8;
+			SlideParam.SlideGamma = BitConverter.ToDouble(buffer, pos); pos += 8;
 
 			InternalAudio = BitConverter.ToInt16(buffer, pos); pos += 2;
 			InternalVideo = BitConverter.ToInt16(buffer, pos); pos += 2;

@@ -270,8 +270,7 @@ namespace Priverix
 							return null;
 						}
 					}
-				} catch (Exception exp) {
-					string emsg = exp.Message;
+				} catch {
 					return null;
 				}
 			}

@@ -261,7 +261,7 @@ namespace Priverix
 			OriginalBpp = 0;
 
 			for (int i = 0; i < SlideMark.Length; i++) {
-				SlideMark[i] = (short) 0;
+				SlideMark[i] = 0;
 			}
 			ThumbLeng = 0;
 			SavedIndex = 0;
@@ -282,7 +282,7 @@ namespace Priverix
 			ThumbLeng = 0;
 
 			for (int i = 0; i < SlideMark.Length; i++) {
-				SlideMark[i] = (short) 0;
+				SlideMark[i] = 0;
 			}
 			SavedIndex = 0;
 			SortWorkNo = 0;

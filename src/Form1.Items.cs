@@ -82,8 +82,6 @@ namespace Priverix
         //カタログ項目の貼り付け
         private void _CiItemPaste(CiItem ci, bool show_lastpage) //2012.01.11
         {
-            int iCount_before= m_cidata.Items.Count;
-
             // Duplicates are detected by original filename. A duplicate is rejected with a beep
             // and nothing else changes.
             if (m_cidata.ContainOriginalFile(ci.OriginalFilename)){

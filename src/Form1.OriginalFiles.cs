@@ -39,7 +39,7 @@ namespace Priverix
 
                 if (!File.Exists(cai[i].OriginalFilename))
                 {
-                    m_list_notify.Add(new ResultNotify(str_notify, i, cai[i].OriginalFilename)); ;
+                    m_list_notify.Add(new ResultNotify(str_notify, i, cai[i].OriginalFilename));
                 }
             }
         }

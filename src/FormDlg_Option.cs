@@ -223,7 +223,7 @@ namespace Priverix
 			trackbar_gamma.Value = pos;
 			// This shows the stored gamma, not the slider's value, so the two can differ. For
 			// example, 0.7 maps to position -9, which reads back as 0.690 once the slider moves.
-			lbl_gamma.Text = ((double)m_slParam.SlideGamma).ToString("0.000");
+			lbl_gamma.Text = m_slParam.SlideGamma.ToString("0.000");
 
 			// An empty size means full screen. A zero dimension is shown as blank text.
 			if( m_slParam.SlideWinsize == Size.Empty){

@@ -180,8 +180,8 @@ namespace Priverix {
                     // This relies on the audio types lying contiguously between FF_AUDIO_MIN and
                     // FF_AUDIO_MAX in CiTypes. A type numbered outside that range is not picked by
                     // this button.
-                    if ( (int)ct >= (int)CiTypes.FF_AUDIO_MIN &&
-                         (int)ct <= (int)CiTypes.FF_AUDIO_MAX)    {
+                    if ( ct >= CiTypes.FF_AUDIO_MIN &&
+                         ct <= CiTypes.FF_AUDIO_MAX)    {
                         se.Checked = true;
                     }
                 }
@@ -195,8 +195,8 @@ namespace Priverix {
                 if (se.Enabled){
                     ct =  (CiTypes)(se.Tag);
                     // The same contiguity rule applies to the movie range.
-                    if ( (int)ct >= (int)CiTypes.FF_MOVIE_MIN &&
-                         (int)ct <= (int)CiTypes.FF_MOVIE_MAX)    {
+                    if ( ct >= CiTypes.FF_MOVIE_MIN &&
+                         ct <= CiTypes.FF_MOVIE_MAX)    {
                         se.Checked = true;
                     }
                 }

@@ -533,7 +533,7 @@ namespace Priverix
             lbl_remaintime.Text = String.Format("{0:00}:{1:00}:{2:00}", ts.Hours, ts.Minutes, ts.Seconds);
 
             // 再生開始
-            try { m_video.Audio.Volume = (int)((m_volume - 100) * 50); } catch { }
+            try { m_video.Audio.Volume = (m_volume - 100) * 50; } catch { }
             _AdjustViewsize();
             m_video.Play();
             return true;
