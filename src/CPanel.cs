@@ -50,7 +50,7 @@ namespace Priverix {
             m_selected = 0;
             // -1 starts the tile as empty until an item index is set.
             m_index = -1;
-            m_index_k = -1;
+            m_index_items = -1;
             m_title = "";
             m_thumbmp = null;
             m_citype = CiTypes.FF_UNKNOWN;
@@ -66,13 +66,13 @@ namespace Priverix {
             }
         }
 
-        private int m_index_k;
+        private int m_index_items;
         public int IndexOfItems {
             get {
-                return m_index_k;
+                return m_index_items;
             }
             set {
-                m_index_k = value;
+                m_index_items = value;
             }
         }
 
@@ -214,7 +214,7 @@ namespace Priverix {
 
         private void CPanel_MouseDoubleClick(object sender,
                                 MouseEventArgs e) {
-            if (m_index_k < 0) return;
+            if (m_index_items < 0) return;
             // Only a left double-click opens the item.
             if (e.Button != MouseButtons.Left) return;
             if (PanelDoubleClick != null) PanelDoubleClick(this, e);
@@ -223,7 +223,7 @@ namespace Priverix {
         private void CPanel_MouseDown(object sender,
                                       MouseEventArgs e) {
             // A negative IndexOfItems marks an empty tile, which ignores all mouse input.
-            if (m_index_k < 0) return;
+            if (m_index_items < 0) return;
             if (PanelSelected == null) return;
             if (e.Button == MouseButtons.Left) {
                 // A left press asks for selection (1) only when not already selected, and always
@@ -252,7 +252,7 @@ namespace Priverix {
 
         private void CPanel_MouseMove(object sender,
                                       MouseEventArgs e) {
-            if (m_index_k < 0) return;
+            if (m_index_items < 0) return;
             // Point.Empty means no press is pending. MouseUp and a started drag both reset it, so
             // PanelDragStart fires at most once per press.
             if (m_drag_startpoint != Point.Empty) {
@@ -279,7 +279,7 @@ namespace Priverix {
         public void Reset() {
             m_marked = 0;
             m_selected = 0;
-            m_index_k = -1;
+            m_index_items = -1;
             m_title = "";
             m_thumbmp = null;
             m_citype = CiTypes.FF_UNKNOWN;

@@ -1096,8 +1096,8 @@ namespace Priverix
 		//-- CLIP-BOARDチェック
 		public bool ClipboardCheck(string typestr)
 		{
-			IDataObject k = Clipboard.GetDataObject();
-			if (k != null && k.GetDataPresent(typestr))
+			IDataObject kdata = Clipboard.GetDataObject();
+			if (kdata != null && kdata.GetDataPresent(typestr))
 			{
 				return true;
 			}
@@ -1106,25 +1106,25 @@ namespace Priverix
 		//-- CLIP-BOARD取得
 		public CiItem[] ClipboardGet(string typestr)
 		{
-			IDataObject k = Clipboard.GetDataObject();
-			if (k != null && k.GetDataPresent(typestr))
+			IDataObject kdata = Clipboard.GetDataObject();
+			if (kdata != null && kdata.GetDataPresent(typestr))
 			{
-				List<CiItem> k2 = new List<CiItem>();
-				byte[] k2b = new byte[CiData.LEN_CIITEM];
-				byte[] k1b = (byte[])k.GetData(typestr);
-				int kp = 0;
+				List<CiItem> klist = new List<CiItem>();
+				byte[] krecord = new byte[CiData.LEN_CIITEM];
+				byte[] kbytes = (byte[])kdata.GetData(typestr);
+				int kpos = 0;
 				// The clipboard bytes must be CiData.LEN_CIITEM-sized records placed one after
-				// another, as ClipboardSet writes them. Each record is read through the same k2b
+				// another, as ClipboardSet writes them. Each record is read through the same krecord
 				// buffer.
-				while (kp < k1b.Length)
+				while (kpos < kbytes.Length)
 				{
-					Array.Copy(k1b, kp, k2b, 0, CiData.LEN_CIITEM);
-					CiItem kk = new CiItem();
-					kk.SetByteData(k2b);
-					k2.Add(kk);
-					kp += CiData.LEN_CIITEM;
+					Array.Copy(kbytes, kpos, krecord, 0, CiData.LEN_CIITEM);
+					CiItem kci = new CiItem();
+					kci.SetByteData(krecord);
+					klist.Add(kci);
+					kpos += CiData.LEN_CIITEM;
 				}
-				return k2.ToArray();
+				return klist.ToArray();
 			}
 			return null;
 		}

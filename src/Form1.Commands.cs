@@ -198,41 +198,41 @@ namespace Priverix
     // オプション
     private void mnu_option_Click(object sender, EventArgs e)
     {
-      FormDlg_Option deform = new FormDlg_Option();
-      deform.Cidata = m_cidata;
-      deform.SelectedLeftIndex = CpBoard.SelectedLeftIndex;
-      deform.SelectedRightIndex = CpBoard.SelectedRightIndex;
-      deform.PrintCmnName = m_print_cmnname;
-      deform.PrintDateTime = m_print_datetime;
-      deform.PrintThumbTitle = m_print_title;
-      deform.PrintPageNumber = m_print_pageno;
-      deform.SaveCmnIsUpperExt = m_upper_cmnext;
-      deform.ThumbBackColorMode = m_backcolor_mode;
-      deform.InhibitScreenSaverSlideOn = m_inhibitss_sld;
-      deform.InhibitScreenSaverVdoPlay = m_inhibitss_vdo;
-      deform.PanelSizeX = m_pnlx;
-      deform.PanelSizeY = m_pnly;
+      FormDlg_Option dlg = new FormDlg_Option();
+      dlg.Cidata = m_cidata;
+      dlg.SelectedLeftIndex = CpBoard.SelectedLeftIndex;
+      dlg.SelectedRightIndex = CpBoard.SelectedRightIndex;
+      dlg.PrintCmnName = m_print_cmnname;
+      dlg.PrintDateTime = m_print_datetime;
+      dlg.PrintThumbTitle = m_print_title;
+      dlg.PrintPageNumber = m_print_pageno;
+      dlg.SaveCmnIsUpperExt = m_upper_cmnext;
+      dlg.ThumbBackColorMode = m_backcolor_mode;
+      dlg.InhibitScreenSaverSlideOn = m_inhibitss_sld;
+      dlg.InhibitScreenSaverVdoPlay = m_inhibitss_vdo;
+      dlg.PanelSizeX = m_pnlx;
+      dlg.PanelSizeY = m_pnly;
       // Cancel leaves every setting unchanged. On OK the new slide settings also become the
       // default for new catalogues.
-      if (deform.ShowDialog(this) == DialogResult.Cancel) {
-        deform.Dispose();
+      if (dlg.ShowDialog(this) == DialogResult.Cancel) {
+        dlg.Dispose();
         return;
       }
-      m_cidata.Header.SlideParam = deform.SlideParam;
-      m_cidata.Header.InternalAudio = deform.InternalAudio;
-      m_cidata.Header.InternalVideo = deform.InternalVideo;
-      m_print_cmnname = deform.PrintCmnName;
-      m_print_datetime = deform.PrintDateTime;
-      m_print_title = deform.PrintThumbTitle;
-      m_print_pageno = deform.PrintPageNumber;
-      m_upper_cmnext = deform.SaveCmnIsUpperExt;
-      m_backcolor_mode = deform.ThumbBackColorMode;
-      m_inhibitss_sld = deform.InhibitScreenSaverSlideOn;
-      m_inhibitss_vdo = deform.InhibitScreenSaverVdoPlay;
-      m_pnlx = deform.PanelSizeX;
-      m_pnly = deform.PanelSizeY; 
-      m_default_slideparam = deform.SlideParam;
-      deform.Dispose(); 
+      m_cidata.Header.SlideParam = dlg.SlideParam;
+      m_cidata.Header.InternalAudio = dlg.InternalAudio;
+      m_cidata.Header.InternalVideo = dlg.InternalVideo;
+      m_print_cmnname = dlg.PrintCmnName;
+      m_print_datetime = dlg.PrintDateTime;
+      m_print_title = dlg.PrintThumbTitle;
+      m_print_pageno = dlg.PrintPageNumber;
+      m_upper_cmnext = dlg.SaveCmnIsUpperExt;
+      m_backcolor_mode = dlg.ThumbBackColorMode;
+      m_inhibitss_sld = dlg.InhibitScreenSaverSlideOn;
+      m_inhibitss_vdo = dlg.InhibitScreenSaverVdoPlay;
+      m_pnlx = dlg.PanelSizeX;
+      m_pnly = dlg.PanelSizeY; 
+      m_default_slideparam = dlg.SlideParam;
+      dlg.Dispose(); 
       // An empty catalogue is not marked as changed, so closing it does not prompt for a save.
       if (m_cidata.Items.Count > 0) { m_cidata.Touched = true; }
       CpBoard.ShowCurrentPage();

@@ -563,18 +563,18 @@ namespace Priverix
                 pnl_video.Size = m_video.DefaultSize;
                 break;
             case 1: // 4:3
-                // In this case and the next, height holds the computed width. For 480 lines, 4:3
-                // gives 640 and 16:9 gives 7680 / 9 = 853 after integer truncation.
-                height = m_video.DefaultSize.Height * 4 / 3;
-                pnl_video.Location = new Point((pnl_vdobase.Width - height) / 2,
+                // The width follows from the height. For 480 lines, 4:3 gives 640 and 16:9 gives
+                // 7680 / 9 = 853 after integer truncation.
+                width = m_video.DefaultSize.Height * 4 / 3;
+                pnl_video.Location = new Point((pnl_vdobase.Width - width) / 2,
                                                (pnl_vdobase.Height- m_video.DefaultSize.Height)/ 2);
-                pnl_video.Size = new Size(height, m_video.DefaultSize.Height);
+                pnl_video.Size = new Size(width, m_video.DefaultSize.Height);
                 break;
             case 2: // 16:9
-                height = m_video.DefaultSize.Height * 16 / 9;
-                pnl_video.Location = new Point((pnl_vdobase.Width - height) / 2,
+                width = m_video.DefaultSize.Height * 16 / 9;
+                pnl_video.Location = new Point((pnl_vdobase.Width - width) / 2,
                                                (pnl_vdobase.Height- m_video.DefaultSize.Height)/ 2);
-                pnl_video.Size = new Size(height, m_video.DefaultSize.Height);
+                pnl_video.Size = new Size(width, m_video.DefaultSize.Height);
                 break;
             case 3: // アスペクト比固定拡大
                 // This fits the whole frame inside the panel without distortion. For a 640x480
