@@ -1,5 +1,4 @@
 namespace Priverix {
-    using Microsoft.Win32;
     using System;
     using System.Drawing;
     using System.ComponentModel;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.IO;
-using System.IO.Ports;
 using System.Windows.Forms;
 
 using Factory7;
