@@ -10,7 +10,7 @@ using Xunit;
 namespace Priverix.Tests
 {
 	/// <summary>
-	/// J13 and J14: edit an item (FormDlg_Edit, FormDlg_EditBatch) and the panel's context menu.
+	/// Edit an item (FormDlg_Edit, FormDlg_EditBatch) and the panel's context menu.
 	/// </summary>
 	public class EditTests
 	{

@@ -10,7 +10,7 @@ using Xunit;
 namespace Priverix.Tests
 {
 	/// <summary>
-	/// J1-J5, J7 and J19: start, new, open, recent list, save, merge, exit, navigation.
+	/// Start, new, open, recent list, save, merge, exit, navigation.
 	/// </summary>
 	public class FileJobTests
 	{

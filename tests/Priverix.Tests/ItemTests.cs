@@ -11,7 +11,7 @@ using Xunit;
 namespace Priverix.Tests
 {
 	/// <summary>
-	/// J8-J11: add, delete, copy and paste, drag, sort.
+	/// Add, delete, copy and paste, drag, sort.
 	/// </summary>
 	public class ItemTests
 	{

@@ -10,7 +10,7 @@ using Xunit;
 namespace Priverix.Tests
 {
 	/// <summary>
-	/// J12 and J15-J18: marks, copy and move of the marked originals, comments, find, the
+	/// Marks, copy and move of the marked originals, comments, find, the
 	/// original-file check and the thumbnail rebuild.
 	/// </summary>
 	public class MarkFindTests

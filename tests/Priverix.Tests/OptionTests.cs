@@ -10,7 +10,7 @@ using Xunit;
 namespace Priverix.Tests
 {
 	/// <summary>
-	/// J7 (exit all), J22-J24: options, about, the external tools, exit every window of the program.
+	/// Options, about, the external tools, exit every window of the program.
 	/// </summary>
 	public class OptionTests
 	{

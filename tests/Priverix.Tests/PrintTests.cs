@@ -11,7 +11,7 @@ using Xunit;
 namespace Priverix.Tests
 {
 	/// <summary>
-	/// J6: print, print preview, printer setup. Pages are counted by the gray frames the program draws
+	/// Print, print preview, printer setup. Pages are counted by the gray frames the program draws
 	/// around each thumbnail; text (black) is looked for above and below them.
 	/// </summary>
 	public class PrintTests

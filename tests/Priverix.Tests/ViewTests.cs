@@ -13,7 +13,7 @@ using Xunit;
 namespace Priverix.Tests
 {
 	/// <summary>
-	/// J20 and J21: the image viewer, the nested catalogue, the players, the shell, the slideshow and its line-up.
+	/// The image viewer, the nested catalogue, the players, the shell, the slideshow and its line-up.
 	/// </summary>
 	public class ViewTests
 	{
