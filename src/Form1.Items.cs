@@ -1019,12 +1019,12 @@ namespace Priverix
         private void backgroundWorker1_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
             //ProgressBarとラベルを変更する
-            int percent= e.ProgressPercentage;
+            int index= e.ProgressPercentage;
             string fnm= (string)e.UserState;
             // ProgressPercentage carries the item index, not a percentage. Adding 1 makes the bar
             // read items reached, so the last item (index Count-1) fills it to the Count set by
             // ResetProgressbar.
-            m_formworker.SetProgressbarValue(percent+1);   //2011.12.25
+            m_formworker.SetProgressbarValue(index+1);   //2011.12.25
             m_formworker.VariableText= fnm;
 
             //カタログ項目数がCpBoard.PanelCount倍ごとに再描画する
@@ -1116,10 +1116,10 @@ namespace Priverix
         private void backgroundWorker2_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
             //ProgressBarとラベルを変更する
-            int percent= e.ProgressPercentage;
+            int index= e.ProgressPercentage;
             string fnm= (string)e.UserState;
             // Same index-plus-one scheme as worker 1, against the range citmp.Length.
-            m_formworker.SetProgressbarValue(percent+1);   //2011.12.25
+            m_formworker.SetProgressbarValue(index+1);   //2011.12.25
             m_formworker.VariableText= fnm;
         }
 
