@@ -47,11 +47,11 @@ namespace Priverix
         _StartTalnelinWithCMN(fname);
 
       } else if (CiData.IsImageCiType(citype)) {
-        int ftype;
+        int bpp;
         // The Ctrl key is read when the item is opened, and it picks the viewer's original display
         // mode.
         bool origin = CsWin32.CsGetAsyncKeyState(Keys.ControlKey);
-        Bitmap bmp = CiImaging.LoadImageFile(citype, fname, out ftype);
+        Bitmap bmp = CiImaging.LoadImageFile(citype, fname, out bpp);
         if (bmp != null) {
           FormView form = new FormView(bmp, origin);
           form.StartPosition = FormStartPosition.Manual;
