@@ -426,11 +426,7 @@ namespace Priverix {
 		public int AddCiItem(CiItem ci)
 		{
 			if(ci.ThumbBitmap == null && ci.ThumbLeng > 0){
-				MemoryStream thumb = new MemoryStream(ci.ThumbBuff);
-				Bitmap bmp = new Bitmap(thumb);
-				ci.ThumbBitmap = new Bitmap(bmp);
-				bmp.Dispose();
-				thumb.Close();
+				ci.ThumbBitmap = CiImaging.LoadThumbBitmap(ci.ThumbBuff);
 			}
 			
 			//コメントが未設定の場合の処理
@@ -455,11 +451,7 @@ namespace Priverix {
 		public int InsertCiItem(int index, CiItem ci)
 		{
 			if(ci.ThumbBitmap == null && ci.ThumbLeng > 0){
-				MemoryStream thumb = new MemoryStream(ci.ThumbBuff);
-				Bitmap bmp = new Bitmap(thumb);
-				ci.ThumbBitmap = new Bitmap(bmp);
-				bmp.Dispose();
-				thumb.Close();
+				ci.ThumbBitmap = CiImaging.LoadThumbBitmap(ci.ThumbBuff);
 			}
 			Items.Insert(index, ci);
 			Header.Count = (ushort)Items.Count;

@@ -241,6 +241,22 @@ namespace Priverix
 		}
 
 		/// <summary>
+		/// サムネール用ワークバッファのJPEGを復号したBitmapを作成するメソッドです。
+		/// 復号したイメージを写すので、返すBitmapはストリームもバッファも必要としません。
+		/// </summary>
+		/// <param name="thumb_buff">サムネール用ワークバッファ</param>
+		/// <returns>サムネール化したBitmapオブジェクト</returns>
+		public static Bitmap LoadThumbBitmap(byte[] thumb_buff)
+		{
+			MemoryStream ms = new MemoryStream(thumb_buff);
+			Bitmap bmp = new Bitmap(ms);
+			Bitmap thumbbmp = new Bitmap(bmp);
+			bmp.Dispose();
+			ms.Close();
+			return thumbbmp;
+		}
+
+		/// <summary>
 		/// Bitmapのサムネールオブジェクトからサムネール用ワークバッファを作成するメソッドです。
 		/// </summary>
 		/// <param name="bmp">ワークバッファの作成元になるBitmapオブジェクト</param>

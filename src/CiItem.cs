@@ -146,13 +146,8 @@ namespace Priverix
 			if (ThumbLeng > 0) {
 				Buffer.BlockCopy(buffer, pos, ThumbBuff, 0, (int) ThumbLeng);
 				// The decoder reads the whole 7168-byte buffer. The JPEG data sits at its start
-				// and the zero tail follows it. The decoded image is copied, so the thumbnail
-				// needs neither the stream nor the buffer afterwards.
-				MemoryStream ms = new MemoryStream(ThumbBuff);
-				Bitmap bmp = new Bitmap(ms);
-				ThumbBitmap = new Bitmap(bmp);
-				bmp.Dispose();
-				ms.Close();
+				// and the zero tail follows it.
+				ThumbBitmap = CiImaging.LoadThumbBitmap(ThumbBuff);
 			}
 			pos += MAX_THUMBLEN;
 			string rawbuffer2 = Encoding.GetEncoding(932).GetString(buffer, pos, MAX_COMMENTLEN);
