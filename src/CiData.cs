@@ -261,17 +261,11 @@ namespace Priverix {
 			m_touched = false;
 		}
 
-		/// <summary>
-		/// CMNをファイルフルパスを指定して読み込む. モデル操作では画像削除は行わない
-		/// </summary>
+		/// <summary>CMNファイルの全バイトを読み込む</summary>
 		/// <param name="cmnfile">ファイルフルパス</param>
-		/// <returns>-2=読み込みエラー/-1=cmnfileが見つからない/0=正常読み込み</returns>
-		public int LoadCMN(string cmnfile)
+		/// <returns>null=読み込みエラーまたはヘッダと要素の長さに合わない/その他=ファイルの内容</returns>
+		private static byte[] _ReadCMNFile(string cmnfile)
 		{
-			if(!File.Exists(cmnfile)){
-				return -1;
-			}
-			this.Items.Clear();
 			byte[] buff;
 			FileStream fs = null;
 			BinaryReader br;
@@ -285,9 +279,27 @@ namespace Priverix {
 				if(fs != null){
 					fs.Close();
 				}
-				return -2;
+				return null;
 			}
 			if(buff.Length < LEN_CIHEAD || (buff.Length - LEN_CIHEAD) % LEN_CIITEM != 0){
+				return null;
+			}
+			return buff;
+		}
+
+		/// <summary>
+		/// CMNをファイルフルパスを指定して読み込む. モデル操作では画像削除は行わない
+		/// </summary>
+		/// <param name="cmnfile">ファイルフルパス</param>
+		/// <returns>-2=読み込みエラー/-1=cmnfileが見つからない/0=正常読み込み</returns>
+		public int LoadCMN(string cmnfile)
+		{
+			if(!File.Exists(cmnfile)){
+				return -1;
+			}
+			this.Items.Clear();
+			byte[] buff = _ReadCMNFile(cmnfile);
+			if(buff == null){
 				return -2;
 			}
 			byte[] cihead = new byte[LEN_CIHEAD];
@@ -318,22 +330,8 @@ namespace Priverix {
 				return -1;
 			}
 			this.Items.Clear();
-			byte[] buff;
-			FileStream fs = null;
-			BinaryReader br;
-			try{
-				fs = new FileStream(cmnfile, FileMode.Open, FileAccess.Read);
-				br = new BinaryReader(fs);
-				buff = br.ReadBytes((int)fs.Length);
-				br.Close();
-				fs.Close();
-			}catch{
-				if(fs != null){
-					fs.Close();
-				}
-				return -2;
-			}
-			if(buff.Length < LEN_CIHEAD || (buff.Length - LEN_CIHEAD) % LEN_CIITEM != 0){
+			byte[] buff = _ReadCMNFile(cmnfile);
+			if(buff == null){
 				return -2;
 			}
 			byte[] cihead = new byte[LEN_CIHEAD];
